@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// One enemy prefab and how many of it to use.
+/// </summary>
+[System.Serializable]
+public struct Enemy{
+    public GameObject EnemyObject;
+    public int count;
+}

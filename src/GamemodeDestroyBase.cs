@@ -1,0 +1,90 @@
+using UnityEngine;
+
+public class GamemodeDestroyBase : GamemodeBase
+{
+    private int _enemiesKilled = -1;
+
+    public EnemySpawnerContinuous Spawner;
+
+    public override LevelType GetGamemodeType()
+    {
+        return LevelType.DestroyBase;
+    }
+
+    public override bool IsUsingTeams()
+    {
+        return true;
+    }
+
+    /// <summary>
+    /// [ВЫЗЫВАЕТСЯ ПРИ СТАРТЕ УРОВНЯ]
+    /// Метод для настройки игрового режима
+    /// </summary>
+    public override void OnSetup()
+    {
+        base.OnSetup();
+
+        _enemiesKilled = -1;
+
+        if (BossObject != null)
+            BossObject.SetActive(true);
+
+        if (GM_PVE.astar != null)
+        {
+            GM_PVE.astar.Scan();
+        }
+
+
+        StartCoroutine(Spawner.Spawn());
+
+    }
+
+    /// <summary>
+    /// [ВЫЗЫВАЕТСЯ ПРИ ОКОНЧАНИИ УРОВНЯ]
+    /// Метод для очистки игрового режима
+    /// </summary>
+    public override void OnTearDown()
+    {
+        _enemiesKilled = -1;
+
+        if (BossObject != null)
+            BossObject.SetActive(false);
+    }
+
+    /// <summary>
+    /// Возвращает результат игровой сессии
+    /// </summary>
+    public override RoundResult GetResult()
+    {
+        return new RoundResult
+        {
+            TimePassed = Time.timeSinceLevelLoad,
+            EnemiesKilled = _enemiesKilled,
+            Shoots = Shoots,
+            Hits = Hits,
+            HpLost = HpLost
+        };
+    }
+
+    /// <summary>
+    /// [ВЫЗЫВАЕТСЯ КАЖДЫЙ КАДР]
+    /// Метод проверяет окончание уровня
+    /// </summary>
+    public override bool IsRoundFinished()
+    {
+        if (Time.timeSinceLevelLoad < 5)
+        {
+            return false;
+        }
+       
+        if (BossObject == null && GM_PVE.BossSpawn)
+        {
+            return true;
+        }
+        return false;
+    }
+    public override void EnemyKilled(bool Turret)
+    {
+        base.EnemyKilled(Turret);
+    }
+}

@@ -1,0 +1,95 @@
+using UnityEngine;
+using System.Collections.Generic;
+public class GunPlacer : MonoBehaviour {
+
+    public Guns_object weapon;
+    int GunId;
+    private static List<Guns_object> Guns = null;
+    private static Guns_object[] LoadingGuns
+    {
+        get
+        {
+            return Resources.LoadAll<Guns_object>("Guns");
+        }
+    }
+    private static object lookObj = new object();
+    public static Guns_object GetGun(int id)
+    {
+        lock (lookObj)
+        {
+            if (Guns == null)
+            {
+                Guns = new List<Guns_object>(LoadingGuns);
+
+            }
+        }
+        if (Guns == null)
+        {
+            throw new UnityException("Resources guns null");
+        }
+        Guns_object gun = null;
+                foreach (Guns_object item in Guns)
+                {
+                    if (item.id == id)
+                    {
+                        gun = item;
+                        return gun;
+                    }
+                }
+                if (gun != null)
+                {
+                    return gun;
+                }
+                throw new UnityException("Gun not found");
+    }
+
+	void Awake () {
+
+        Guns_object newGun = weapon;
+        GunId = weapon.id;
+
+        GunBase codeGun=null;
+        switch (newGun.Type)
+        {
+            case GunType.Straight:
+            {
+                StraightGun StGun = gameObject.AddComponent<StraightGun>();
+                StGun.Id = GunId;
+                codeGun = StGun;
+                break;
+            }
+            case GunType.Ballistic:
+                {
+                    BallisticGun BlGun = gameObject.AddComponent<BallisticGun>();
+                    BlGun.Id = GunId;
+                    codeGun = BlGun;
+                    break;
+                }
+            case GunType.Plasma:
+            {
+                PlasmaGun PlGun = gameObject.AddComponent<PlasmaGun>();
+                PlGun.Id = GunId;
+                codeGun = PlGun;
+                break;
+            }
+            case GunType.Laser:
+            {
+                Debug.LogError("Laser is not implemented");
+                break;
+            }
+            default:
+            break;
+        
+        }
+        if (codeGun != null)
+        {
+            codeGun.Init();
+            WeaponManager weaponM = GetComponentInParent<WeaponManager>();
+            if (weaponM != null)
+            {
+                weaponM.guns.Add(codeGun);
+            }
+        }
+        Destroy(this);
+    }
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Projectile behaviour families a gun can use.
+/// </summary>
+public enum GunType
+{
+    Straight,
+    Ballistic,
+    Plasma,
+    Laser
+}

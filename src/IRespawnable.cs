@@ -1,0 +1,7 @@
+/// <summary>
+/// Entities that can be brought back after being killed.
+/// </summary>
+interface IRespawnable
+{
+    void Respawn();
+}

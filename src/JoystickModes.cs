@@ -1,0 +1,9 @@
+/// <summary>
+/// Which screen placement a joystick uses.
+/// </summary>
+public enum JoystickModes
+{
+    Left,
+    Right,
+    Draggable
+}

@@ -1,0 +1,13 @@
+namespace Pathfinding
+{
+    /// <summary>
+    /// Ways of choosing the pivot nodes for heuristic optimisation.
+    /// </summary>
+    public enum HeuristicOptimizationMode
+    {
+        None,
+        Random,
+        RandomSpreadOut,
+        Custom
+    }
+}

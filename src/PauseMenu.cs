@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Pause window with no behaviour at the end of its animation.
+/// </summary>
+public class PauseMenu : MenuWindow
+{
+    public override void OnEndAnimate()
+    {
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Visual variants of a shockwave effect.
+/// </summary>
+public enum ShockwaveType
+{
+    Standart,
+    StandartSpelled,
+    StandartEnemy
+}

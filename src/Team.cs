@@ -1,0 +1,9 @@
+/// <summary>
+/// Side an entity fights for; None belongs to neither team.
+/// </summary>
+public enum Team
+{
+    Red,
+    Blue,
+    None
+}
