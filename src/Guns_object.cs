@@ -1,16 +1,6 @@
 using UnityEngine;
 
 /// <summary>
-/// Selects the gun's firing behaviour.
-/// </summary>
-public enum GunType
-{
-    Common,
-    AutomatGun,
-    King
-}
-
-/// <summary>
 /// Data for one gun; the behaviour values are read by the code that fires it.
 /// </summary>
 [System.Serializable]
