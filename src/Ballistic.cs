@@ -32,9 +32,7 @@ public class Ballistic
         float t = distance / vx;
 
         float h = 0;
-        // Here gravity y is used with its sign, so with negative gravity the term adds height
-        // instead of subtracting it, unlike BallisticHeightByTime.
-        h = ((velocity * Mathf.Sin(angle * Mathf.PI / 180)) * t) - (0.5f * Physics.gravity.y * t * t);
+        h = ((velocity * Mathf.Sin(angle * Mathf.PI / 180)) * t) - (0.5f * Mathf.Abs(Physics.gravity.y) * t * t);
         return h;
     }
     public static float BallisticHeightByTime(float angle, float velocity,float time )

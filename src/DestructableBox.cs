@@ -39,8 +39,9 @@ public class DestructableBox : MonoBehaviour, IKillable
             GameObject Temp = Instantiate(Explosion, transform.position, transform.rotation) as GameObject;
             Destroy(Temp, 2.0f);
         }
-        // Every destroyed crate raises the count, including crates not marked needDestroy.
-        GamemodeManager.DestroingObject++;
+        // Only crates marked needDestroy count toward DestroingObjectsCount.
+        if (needDestroy)
+            GamemodeManager.DestroingObject++;
         Destroy(gameObject);
     }
     void OnCollisionEnter(Collision collision)

@@ -38,8 +38,7 @@ public class EnemyBase : MonoBehaviour, IKillable
     {
         hp -= damage;
 
-        // Strictly below zero, so a base whose hp lands exactly on 0 survives.
-        if (hp < 0)
+        if (hp <= 0)
             Kill();
 
     }

@@ -222,8 +222,8 @@ public class InputManager : MonoBehaviour
     {
         if (!CheckNextLevel()) return;
         
-        // A zone ends after level id 10; the zone then grows by one and level id returns to 0.
-        if (LevelsContainer.I.SelectedLevelId > 9)
+        // A zone ends after level id 9; the zone then grows by one and level id returns to 0.
+        if (LevelsContainer.I.SelectedLevelId >= 9)
         {
             LevelsContainer.I.SelectedZone++;
             LevelsContainer.I.SelectedLevelId = 0;
@@ -240,8 +240,8 @@ public class InputManager : MonoBehaviour
 
     public bool CheckNextLevel()
     {
-        // The last level is level id above 9 in the zone equal to Zones.Count.
-        if (LevelsContainer.I.SelectedZone == LevelsContainer.I.Zones.Count && LevelsContainer.I.SelectedLevelId > 9)
+        // The last level is level id 9 in the last zone.
+        if (LevelsContainer.I.SelectedZone == LevelsContainer.I.Zones.Count - 1 && LevelsContainer.I.SelectedLevelId >= 9)
         {
             return false;
         }
