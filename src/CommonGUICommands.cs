@@ -30,6 +30,7 @@ public class CommonGUICommands : MonoBehaviour
     {
         GameManager.Moneys = GameManager.SaveData.Moneys;
         GameManager.SaveData.LoadLevels();
+        LevelsContainer.I.UpdateZoneProgress(GameManager.progress);
         GameManager.SaveData.LoadTanks();
     }
 
