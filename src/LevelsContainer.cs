@@ -58,7 +58,7 @@ public class LevelsContainer : ScriptableObject
     public static int CountLevel(int Zone)
     {
         
-        return LevelsContainer.I.Zones[Zone].Levels.Count;
+        return LevelsContainer.I.Zones[Zone - 1].Levels.Count;
     }
 
 
