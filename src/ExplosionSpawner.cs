@@ -35,6 +35,7 @@ public class ExplosionSpawner : MonoBehaviour
         {
             Destroy(gameObject);
         }
+        else I = this;
     }
 
     private FastPool _standartExpPool; ///< Пул стандартного взрыва
