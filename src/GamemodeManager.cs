@@ -83,6 +83,7 @@ public class GamemodeManager : GamemodeManagerBase
         FindGamemodes();
         FindCurrentMapMode();
         InitiateSelectedGamemode();
+        Instantiate(GameManager.SelectedTank.Prefabs[GameManager.SelectedTank.UpgradeStage], RedSpawnPoint.position, RedSpawnPoint.rotation);
     }
 
     /// <summary>
