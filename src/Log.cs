@@ -31,5 +31,12 @@ public class Log : MonoBehaviour
 
     public void Add(string text)
     {
+        logHistory.Add(text);
+    }
+
+    void OnGUI()
+    {
+        for (int i = 0; i < logHistory.Count; i++)
+            GUI.Label(new Rect(10, 10 + i * (style.fontSize + 4), Screen.width - 20, style.fontSize + 4), logHistory[i], style);
     }
 }
