@@ -1,5 +1,6 @@
-// Stand-in for the localization plug-in's LocalizationManager: the current language and the term
-// table read from Resources/I2Languages.json ({"<language code>": {"<term>": "<text>", ...}, ...}).
+// Stand-in for the localization plug-in's LocalizationManager: the current language, kept in
+// PlayerPrefs so it lasts to the next run, and the term table read from
+// Resources/I2Languages.json ({"<language code>": {"<term>": "<text>", ...}, ...}).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,7 +10,11 @@ namespace I2.Loc
 {
     public static class LocalizationManager
     {
-        public static string CurrentLanguageCode { get; set; } = "en";
+        public static string CurrentLanguageCode
+        {
+            get { return UnityEngine.PlayerPrefs.GetString("Language", "en"); }
+            set { UnityEngine.PlayerPrefs.SetString("Language", value); }
+        }
 
         private static Dictionary<string, Dictionary<string, string>> _terms;
 
