@@ -221,6 +221,9 @@ public class InputManager : MonoBehaviour
     public void NextLevel()
     {
         if (!CheckNextLevel()) return;
+
+        // Restored as LoadMenu and Restart do, or a NextLevel from the paused end menu never loads.
+        Time.timeScale = 1;
         
         // A zone ends after level id 9; the zone then grows by one and level id returns to 0.
         if (LevelsContainer.I.SelectedLevelId >= 9)
