@@ -136,12 +136,15 @@ public class Host
         foreach (GameObject go in live)
         {
             Vehicle vehicle = go.GetComponent<Vehicle>();
-            if (vehicle == null && go.GetComponent<MoveObject>() == null)
+            EnemyBase enemyBase = go.GetComponent<EnemyBase>();
+            if (vehicle == null && enemyBase == null && go.GetComponent<MoveObject>() == null)
                 continue;
             Vector3 p = go.transform.position;
-            sb.Append(string.Format(CultureInfo.InvariantCulture, "\ntank {0} at ({1:F1}, {2:F1}, {3:F1})", go.name, p.x, p.y, p.z));
+            sb.Append(string.Format(CultureInfo.InvariantCulture, "\n{0} {1} at ({2:F1}, {3:F1}, {4:F1})", enemyBase != null ? "base" : "tank", go.name, p.x, p.y, p.z));
             if (vehicle != null)
                 sb.Append(" lives " + vehicle.Lives);
+            if (enemyBase != null)
+                sb.Append(" hp " + enemyBase.hp);
         }
         return sb.ToString();
     }

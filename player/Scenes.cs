@@ -220,27 +220,29 @@ public static class Scenes
 
     public static void Level()
     {
+        // A field 60 wide and 90 deep (the square grid holds it): the player starts at the near end,
+        // the enemies at the far one, a row of crates between; enemy tanks see 25, the boss 30.
         var ground = new GameObject("Ground");
         ground.tag = "GroundObject";
         BoxCollider groundBox = ground.AddComponent<BoxCollider>();
         groundBox.center = new Vector3(0, -0.5f, 0);
-        groundBox.size = new Vector3(60, 1, 60);
+        groundBox.size = new Vector3(60, 1, 90);
         for (int i = 0; i < 4; i++)
             Spawn("Prefabs/Crate", new Vector3(-15 + 10 * i, 0, 0)).GetComponent<DestructableBox>().needDestroy = i % 2 == 0;
-        Spawn("Prefabs/FrictionZone", new Vector3(-18, 0, -8));
+        Spawn("Prefabs/FrictionZone", new Vector3(-18, 0, -20));
 
-        var red = Go("RedSpawnPoint", null, new Vector3(0, 0, -20));
+        var red = Go("RedSpawnPoint", null, new Vector3(0, 0, -35));
         var blue = new Transform[3];
         for (int i = 0; i < blue.Length; i++)
-            blue[i] = Go("BlueSpawnPoint", null, new Vector3(-15 + 15 * i, 0, 20)).transform;
-        var bossPoint = Go("SpawnBossPoint", null, new Vector3(0, 0, 15));
-        var basePoint = Go("SpawnBasePoint", null, new Vector3(0, 0, 20));
+            blue[i] = Go("BlueSpawnPoint", null, new Vector3(-20 + 20 * i, 0, i == 1 ? 30 : 25)).transform;
+        var bossPoint = Go("SpawnBossPoint", null, new Vector3(0, 0, 25));
+        var basePoint = Go("SpawnBasePoint", null, new Vector3(0, 0, 28));
         basePoint.AddComponent<OptionalObject>().Type = LevelType.DestroyBase;
         Spawn("Prefabs/Crate", new Vector3(-20, 0, 10)).AddComponent<OptionalObject>().Type = LevelType.DestroyAll;
-        Spawn("Prefabs/EnemyTurret", new Vector3(20, 0, 10)).AddComponent<OptionalObject>().Type = LevelType.Boss;
-        Spawn("Prefabs/EnemyTurret", new Vector3(-20, 0, 10)).AddComponent<OptionalObject>().Type = LevelType.Arena;
+        Spawn("Prefabs/EnemyTurret", new Vector3(20, 0, 15)).AddComponent<OptionalObject>().Type = LevelType.Boss;
+        Spawn("Prefabs/EnemyTurret", new Vector3(-20, 0, 15)).AddComponent<OptionalObject>().Type = LevelType.Arena;
         AstarPath astar = new GameObject("AstarPath").AddComponent<AstarPath>();
-        astar.graphs = new NavGraph[] { new GridGraph { width = 30, depth = 30, nodeSize = 2 } };
+        astar.graphs = new NavGraph[] { new GridGraph { width = 45, depth = 45, nodeSize = 2 } };
 
         var managers = new GameObject("InGameManagers");
         ExplosionSpawner explosions = managers.AddComponent<ExplosionSpawner>();
@@ -277,8 +279,9 @@ public static class Scenes
         HealSpell spell = heal.gameObject.AddComponent<HealSpell>();
         spell.Img = heal.gameObject.AddComponent<Image>();
         heal.onClick.AddListener(spell.Activate);
-        Label("FpsText", canvas, 0, 340).gameObject.AddComponent<FPSCounter>();
-        Label("Logger", canvas, 0, 300).gameObject.AddComponent<Logger>();
+        // Top left, clear of the far enemies that a tap aims at (every UI rect takes the pointer).
+        Label("FpsText", canvas, -560, 280).gameObject.AddComponent<FPSCounter>();
+        Label("Logger", canvas, -360, 280).gameObject.AddComponent<Logger>();
 
         input.winView = Window("WinMenu", canvas).AddComponent<WinMenu>();
         input.winView.EnemiesKilledText = Label("EnemiesKilledText", input.winView.transform, 0, 150);

@@ -35,6 +35,11 @@ public sealed class Game
         GameManager.LastLevelResult = null;
         typeof(SkillsManager).GetField("selectedSkill", statics).SetValue(null, null);
         SkillsManager.sellSkillText = string.Empty;
+        // The saved levels read last and the level container's selection and zone progress.
+        typeof(GameManager.SaveData).GetField("LevelComplite", statics).SetValue(null, null);
+        LevelsContainer.I.SelectedZone = LevelsContainer.I.SelectedLevelId = 0;
+        foreach (ZoneBox zone in LevelsContainer.I.Zones)
+            zone.Progress = -1;
         host = new Host();
         Host.Start(Data);
     }
