@@ -29,8 +29,11 @@ namespace Skills
                 return;
             }
 
-            if (player.Weapon.Ammo != countAmmo)
+            // A shot lowers the count; a reload raises it and is remembered, so only a shot ends it.
+            if (player.Weapon.Ammo < countAmmo)
                 Complete = true;
+            else
+                countAmmo = player.Weapon.Ammo;
         }
 
         public override void OnDeActivate()
