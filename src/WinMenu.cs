@@ -17,7 +17,8 @@ public class WinMenu : EndMenu
         if (result == null)
             return;
 
-        EnemiesKilledText.text = result.EnemiesKilled.ToString();
+        // The game modes keep -1 until their first kill; the window shows that as none.
+        EnemiesKilledText.text = Mathf.Max(0, result.EnemiesKilled).ToString();
         int seconds = Mathf.FloorToInt(result.TimePassed);
         TimeText.text = string.Format("{0}:{1:00}", seconds / 60, seconds % 60);
         ShootsText.text = result.Shoots.ToString();
