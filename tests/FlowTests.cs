@@ -171,6 +171,11 @@ public class FlowTests
         Assert.Null(Game.Find<MenuWindow>());
         Assert.True(Time.time > time + 1.9f);
         Assert.NotEqual(before, Object.FindObjectsOfType<ChaseTank>().Select(t => t.transform.position));
+
+        // The end window opened from the pause goes on to the next level's tank window.
+        game.Do("click OpenPauseMenu", "click OpenEndMenu", "click NextLevel", "wait 4");
+        Assert.Equal("Menu", Application.loadedLevelName);
+        Assert.Equal("Level: Level 2", game.Shown("LevelText"));
     }
 
     /// <summary>NextLevel on the win window opens the tank window for the next level; from level 9
