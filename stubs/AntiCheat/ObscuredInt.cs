@@ -25,16 +25,11 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static implicit operator int(ObscuredInt value) { return value.Value; }
 
         public static ObscuredInt operator +(ObscuredInt a, ObscuredInt b) { return a.Value + b.Value; }
-        public static ObscuredInt operator -(ObscuredInt a, ObscuredInt b) { return a.Value - b.Value; }
-        public static ObscuredInt operator ++(ObscuredInt a) { return a.Value + 1; }
-        public static ObscuredInt operator --(ObscuredInt a) { return a.Value - 1; }
 
         public static bool operator ==(ObscuredInt a, ObscuredInt b) { return a.Value == b.Value; }
         public static bool operator !=(ObscuredInt a, ObscuredInt b) { return a.Value != b.Value; }
         public static bool operator <(ObscuredInt a, ObscuredInt b) { return a.Value < b.Value; }
         public static bool operator >(ObscuredInt a, ObscuredInt b) { return a.Value > b.Value; }
-        public static bool operator <=(ObscuredInt a, ObscuredInt b) { return a.Value <= b.Value; }
-        public static bool operator >=(ObscuredInt a, ObscuredInt b) { return a.Value >= b.Value; }
 
         public bool Equals(ObscuredInt other) { return Value == other.Value; }
         public override bool Equals(object obj) { return obj is ObscuredInt o && Equals(o); }

@@ -38,8 +38,6 @@ namespace UnityEngine
             }
         }
 
-        public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
-
         public void SetBool(int id, bool value)
         {
             m_Bools[id] = value;
@@ -47,7 +45,6 @@ namespace UnityEngine
                 if (StringToHash(kv.Key) == id) StateName = value ? kv.Value.whenTrue : kv.Value.whenFalse;
         }
 
-        public bool GetBool(string name) { return GetBool(StringToHash(name)); }
         public bool GetBool(int id) { return m_Bools.TryGetValue(id, out bool v) && v; }
 
         public bool IsInTransition(int layerIndex) { return false; }

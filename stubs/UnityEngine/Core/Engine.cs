@@ -44,13 +44,6 @@ namespace UnityEngine
             RunDeferred(scenes[index].build);
         }
 
-        public static void LoadScene(string name)
-        {
-            int index = SceneIndex(name);
-            if (index < 0) Debug.LogError("Scene '" + name + "' is not registered");
-            else LoadScene(index);
-        }
-
         internal static int SceneIndex(string name) { return scenes.FindIndex(s => s.name == name); }
         internal static int SceneCount { get { return scenes.Count; } }
         internal static void RequestLoad(int index) { pendingScene = index; }

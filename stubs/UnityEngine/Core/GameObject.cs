@@ -14,8 +14,6 @@ namespace UnityEngine
         bool m_Active = true;
         Transform m_Transform;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, false) { }
 
         internal GameObject(string name, bool asset)
@@ -81,8 +79,7 @@ namespace UnityEngine
                 return m_Transform;
             }
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (t != null && !t.IsAbstract && GetComponent(t) == null) AddComponent(t);
+                if (req.m_Type0 != null && !req.m_Type0.IsAbstract && GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
             Component c = AddComponentRaw(componentType);
             if (c is MonoBehaviour mb) Lifecycle.Refresh(mb);
             return c;

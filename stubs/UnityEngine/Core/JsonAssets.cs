@@ -72,8 +72,7 @@ namespace UnityEngine
                 }
                 foreach (Component c in go.components.ToArray())
                     foreach (RequireComponent req in c.GetType().GetCustomAttributes(typeof(RequireComponent), true))
-                        foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                            if (t != null && !t.IsAbstract && go.GetComponent(t) == null) go.AddComponent(t);
+                        if (req.m_Type0 != null && !req.m_Type0.IsAbstract && go.GetComponent(req.m_Type0) == null) go.AddComponent(req.m_Type0);
             }
             Transform tr = go.transform;
             if (e.TryGetProperty("position", out JsonElement pos)) tr.localPosition = (Vector3)Read(pos, typeof(Vector3), ctx);

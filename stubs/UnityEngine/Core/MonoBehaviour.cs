@@ -30,11 +30,6 @@ namespace UnityEngine
             foreach (Coroutine c in coroutines.ToArray()) if (c.root == routine) Coroutines.Stop(c);
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null && routine.owner == this) Coroutines.Stop(routine);
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in coroutines.ToArray()) Coroutines.Stop(c);

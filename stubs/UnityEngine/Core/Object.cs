@@ -25,8 +25,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) { return !IsNull(o); }
         public override bool Equals(object other) { return other is Object o ? this == o : other == null && IsNull(this); }
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
-        public override string ToString() { return name + " (" + GetType().FullName + ")"; }
-
         /// <summary>Destroys the object (a GameObject with its children, or one component) at the end of the frame, or after t seconds of game time.</summary>
         public static void Destroy(Object obj, float t = 0f)
         {
@@ -62,11 +60,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)Cloner.Instantiate(original, position, rotation, null);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, null, null, parent);
         }
     }
 }

@@ -8,14 +8,11 @@ namespace UnityEngine
     public class Material : Object
     {
         public Vector2 mainTextureOffset { get; set; }
-        public Color color { get; set; } = Color.white;
     }
 
     public class Renderer : Component
     {
         Material[] m_Materials = new Material[0];
-
-        public bool enabled { get; set; } = true;
 
         /// <summary>The first material.</summary>
         public Material material
@@ -38,7 +35,6 @@ namespace UnityEngine
     /// <summary>No sound is played: isPlaying stays false.</summary>
     public sealed class AudioSource : Behaviour
     {
-        public bool isPlaying { get { return false; } }
         public void Play() { }
     }
 
@@ -46,8 +42,6 @@ namespace UnityEngine
     public sealed class ParticleSystem : Component
     {
         public bool isPlaying { get { return false; } }
-        public void Play() { }
-        public void Stop() { }
     }
 
     public sealed class AnimationClip : Object

@@ -29,7 +29,6 @@ namespace UnityEngine
                             switch (p.Value[0].GetString())
                             {
                                 case "int": values[p.Name] = v.GetInt32(); break;
-                                case "float": values[p.Name] = v.GetSingle(); break;
                                 default: values[p.Name] = v.GetString(); break;
                             }
                         }
@@ -42,7 +41,7 @@ namespace UnityEngine
         {
             var doc = new Dictionary<string, object[]>();
             foreach (var kv in Values)
-                doc[kv.Key] = new[] { kv.Value is int ? "int" : kv.Value is float ? "float" : "string", kv.Value };
+                doc[kv.Key] = new[] { kv.Value is int ? "int" : "string", kv.Value };
             File.WriteAllText(loadedFrom, JsonSerializer.Serialize(doc));
         }
 
@@ -51,14 +50,9 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, defaultValue); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { if (Values.Remove(key)) Write(); }
-        public static void DeleteAll() { Values.Clear(); Write(); }
-        public static void Save() { Write(); }
 
         /// <summary>Drops what was read, so the file is read again.</summary>
         internal static void Forget() { values = null; loadedFrom = null; }

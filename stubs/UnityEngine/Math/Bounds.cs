@@ -22,12 +22,6 @@ namespace UnityEngine
             return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
         }
 
-        public bool Intersects(Bounds other)
-        {
-            Vector3 lo = min, hi = max, olo = other.min, ohi = other.max;
-            return lo.x <= ohi.x && hi.x >= olo.x && lo.y <= ohi.y && hi.y >= olo.y && lo.z <= ohi.z && hi.z >= olo.z;
-        }
-
         // Slab test; distance along the ray (0 when the origin is inside).
         public bool IntersectRay(Ray ray, out float distance)
         {
@@ -49,13 +43,6 @@ namespace UnityEngine
             }
             distance = tMin;
             return true;
-        }
-
-        public bool IntersectRay(Ray ray) { float d; return IntersectRay(ray, out d); }
-
-        public override string ToString()
-        {
-            return "Center: " + m_Center + ", Extents: " + m_Extents;
         }
     }
 }

@@ -98,7 +98,6 @@ namespace UnityEngine
         {
             Bounds a = boxes[i], b = boxes[j];
             Rigidbody ra = bodies[i], rb = bodies[j];
-            Vector3 va = ra != null ? ra.velocity : Vector3.zero, vb = rb != null ? rb.velocity : Vector3.zero;
             Vector3 lo = Vector3.Max(a.min, b.min), hi = Vector3.Min(a.max, b.max);
             int axis = 0;
             for (int k = 1; k < 3; k++) if (hi[k] - lo[k] < hi[axis] - lo[axis]) axis = k;
@@ -112,11 +111,10 @@ namespace UnityEngine
             if (moveB) Push(colliders, bodies, boxes, rb, -normal * (depth * share), axis, -normal[axis]);
             if (!report) return null;
 
-            ContactPoint contact = new ContactPoint { m_Point = (lo + hi) * 0.5f, m_Normal = normal };
             return new[]
             {
-                new Collision { m_Collider = colliders[j], m_RelativeVelocity = vb - va, m_Contacts = new[] { contact } },
-                new Collision { m_Collider = colliders[i], m_RelativeVelocity = va - vb, m_Contacts = new[] { new ContactPoint { m_Point = contact.m_Point, m_Normal = -normal } } },
+                new Collision { m_Collider = colliders[j] },
+                new Collision { m_Collider = colliders[i] },
             };
         }
 
@@ -137,21 +135,9 @@ namespace UnityEngine
             if (body != null && body.gameObject != go) body.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
         }
 
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity)
-        {
-            RaycastHit hit;
-            return Cast(new Ray(origin, direction), 0f, out hit, maxDistance);
-        }
-
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity)
         {
             return Cast(new Ray(origin, direction), 0f, out hitInfo, maxDistance);
-        }
-
-        public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity)
-        {
-            RaycastHit hit;
-            return Cast(ray, 0f, out hit, maxDistance);
         }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity)
@@ -181,14 +167,12 @@ namespace UnityEngine
                 best = d;
                 found = true;
                 hit.m_Collider = c;
-                hit.m_Distance = d;
                 Vector3 p = ray.GetPoint(d), rel = p - box.center;
                 int axis = 0;
                 for (int k = 1; k < 3; k++)
                     if (Math.Abs(rel[k]) / Math.Max(box.extents[k], 1E-6f) > Math.Abs(rel[axis]) / Math.Max(box.extents[axis], 1E-6f)) axis = k;
                 Vector3 n = Vector3.zero;
                 n[axis] = rel[axis] >= 0f ? 1f : -1f;
-                hit.m_Normal = n;
                 hit.m_Point = p - n * radius;
             }
             return found;

@@ -29,14 +29,9 @@ namespace UnityEngine
             m_Sleeping = false;
         }
 
-        public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddForce(new Vector3(x, y, z), mode); }
-
-        public void MovePosition(Vector3 position) { transform.position = position; }
-
         /// <summary>A sleeping body stays where it is until it is woken, pushed or given a velocity.</summary>
         public void Sleep() { m_Sleeping = true; m_Velocity = Vector3.zero; m_Acceleration = Vector3.zero; m_VelocityChange = Vector3.zero; }
         public void WakeUp() { m_Sleeping = false; }
-        public bool IsSleeping() { return m_Sleeping; }
 
         internal void Step(float dt)
         {
