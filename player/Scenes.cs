@@ -339,6 +339,9 @@ public static class Scenes
 
     static ViewObject View(string name, Transform canvas, float x)
     {
-        return Label(name, canvas, x, 320).gameObject.AddComponent<ViewObject>();
+        Text label = Label(name, canvas, x, 320);
+        ViewObject view = label.gameObject.AddComponent<ViewObject>();
+        view.label = label;
+        return view;
     }
 }

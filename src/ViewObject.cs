@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Shows a value (lives, ammo) in a Text: label, or the Text on its own object when label is not set.
+/// Shows a value (lives, ammo) in its label.
 /// </summary>
 public class ViewObject : MonoBehaviour
 {
@@ -10,8 +10,6 @@ public class ViewObject : MonoBehaviour
 
     public void Set(float value)
     {
-        if (label == null)
-            label = GetComponent<Text>();
         label.text = value.ToString("0.##");
     }
 }

@@ -14,9 +14,6 @@ public class WinMenu : EndMenu
     public override void OnEndAnimate()
     {
         RoundResult result = GameManager.LastLevelResult;
-        if (result == null)
-            return;
-
         // The game modes keep -1 until their first kill; the window shows that as none.
         EnemiesKilledText.text = Mathf.Max(0, result.EnemiesKilled).ToString();
         int seconds = Mathf.FloorToInt(result.TimePassed);

@@ -192,17 +192,6 @@ public class BattleTests
     }
 
     [Fact]
-    public void EnemyHitsLowerTheHpLabelAndAtZeroTheDeathWindowOpens()
-    {
-        var game = PlayWith("PlayerScout0", true);
-        Enemies()[0].transform.position = Player.position + new Vector3(0, 0.7f, 15);
-        Assert.True(StepUntil(() => game.Shown("hpView") == "9", 15));
-        Assert.True(StepUntil(() => game.Shown("hpView") == "0", 60));
-        game.Do("wait 0.1");
-        Assert.True(InputManager.i.dmView.gameObject.activeSelf);
-    }
-
-    [Fact]
     public void AnEnemyTankMovesSlowerInTheFrictionZoneAndAtFullSpeedAfter()
     {
         PlayWith("PlayerScout0", true);

@@ -54,6 +54,7 @@ public class EnemyTests
         shooter.transform.position = player.position + new Vector3(0, 0.7f, 15);
         string full = game.Shown("hpView");
         Assert.True(StepUntil(() => game.Shown("hpView") != full, 10));
+        Assert.Equal((int.Parse(full) - 1).ToString(), game.Shown("hpView"));
         Assert.Equal(ChaseTankState.Shooting, shooter._state);
         Assert.Equal("Hull", shooter._target.name);
         Vector3 aim = shooter.TurretObject.transform.forward, toPlayer = player.position - shooter.transform.position;

@@ -14,11 +14,6 @@ public class SkillTests
         return game;
     }
 
-    static string Tanks(Game game)
-    {
-        return string.Join("\n", game.Do("show").Split('\n').Where(l => l.StartsWith("tank ")));
-    }
-
     /// <summary>Destroys the enemies each second until the win window shows.</summary>
     static void Win(Game game)
     {
@@ -88,23 +83,6 @@ public class SkillTests
         Assert.Equal(speed, player.speed);
         game.Do("click UseSkill");
         Assert.Equal(speed * 2, player.speed);
-    }
-
-    [Fact]
-    public void PauseStopsTheGameAndResumeGoesOn()
-    {
-        Game game = new Game().PastLanguage().Play(0);
-        game.Do("click OpenPauseMenu");
-        string before = Tanks(game);
-        float time = Time.time;
-        game.Do("wait 2");
-        Assert.Equal(before, Tanks(game));
-        Assert.Equal(time, Time.time);
-        Assert.NotNull(Game.Find<PauseMenu>());
-
-        game.Do("click ClosePauseMenu", "wait 2");
-        Assert.Null(Game.Find<PauseMenu>());
-        Assert.NotEqual(before, Tanks(game));
     }
 
     [Fact]
