@@ -84,5 +84,7 @@ public class GamemodeBoss : GamemodeBase
     public override void EnemyKilled(bool Turret)
     {
         base.EnemyKilled(Turret);
+        if (!Turret)
+            _enemiesKilled = Mathf.Max(_enemiesKilled, 0) + 1;
     }
 }

@@ -86,5 +86,7 @@ public class GamemodeDestroyBase : GamemodeBase
     public override void EnemyKilled(bool Turret)
     {
         base.EnemyKilled(Turret);
+        if (!Turret)
+            _enemiesKilled = Mathf.Max(_enemiesKilled, 0) + 1;
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -13,10 +14,11 @@ public class FlowTests
     /// enough to see the player, drives toward a target out of reach, else uses the skill and taps
     /// the target (the base or boss first, else the nearest tank). True once the win window shows.
     /// </summary>
-    static bool Fight(Game game, float seconds = 90)
+    static bool Fight(Game game, float seconds = 90, ISet<ChaseTank> seen = null)
     {
         for (float t = 0; t < seconds; t += 0.5f)
         {
+            seen?.UnionWith(Object.FindObjectsOfType<ChaseTank>());
             if (Game.Find<WinMenu>() != null)
                 return true;
             PlayerController player = Game.Find<PlayerController>();
@@ -102,7 +104,7 @@ public class FlowTests
         Assert.Equal(2, Object.FindObjectsOfType<ChaseTank>().Length);
     }
 
-    /// <summary>Each mode is won by firing at its enemies; the map then counts the level done
+    /// <summary>Each mode is won by firing at its enemies, and the win window counts the tanks killed; the map then counts the level done
     /// against the zone's ten levels (ZoneBinder) and pays a reward.</summary>
     [Theory]
     [InlineData(0, "DestroyAll")]
@@ -113,7 +115,9 @@ public class FlowTests
     {
         Game game = Play(After(level), level);
         Assert.Equal(mode, GamemodeManager.CurrentGamemode.GetGamemodeType().ToString());
-        Assert.True(Fight(game));
+        var seen = new HashSet<ChaseTank>();
+        Assert.True(Fight(game, seen: seen));
+        Assert.Equal(seen.Count(t => t == null && !t.I_Turret).ToString(), game.Shown("EnemiesKilledText"));
         Assert.Equal(1f, Time.timeScale);
         Assert.DoesNotContain(Object.FindObjectsOfType<ChaseTank>(), t => t.Lives > 0);
         Assert.True(GamemodeManager.CurrentGamemode.BossObject == null);
