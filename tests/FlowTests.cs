@@ -153,7 +153,7 @@ public class FlowTests
         game.Do("click OnDeathPanelRetryClick", "wait 4");
         Assert.Equal("Level2", Application.loadedLevelName);
         Assert.Equal(1f, Time.timeScale);
-        Assert.Equal(10, GamemodeManager.Player.Lives);
+        Assert.Equal(3, GamemodeManager.Player.Lives);
         Assert.Null(Game.Find<MenuWindow>());
         Assert.Equal(25, GamemodeManager.CurrentGamemode.BossObject.GetComponent<ChaseTank>().Lives);
         Assert.True(GameObject.Find("LeftJoystick") != null);

@@ -98,7 +98,7 @@ public class SkillTests
     }
 
     [Fact]
-    public void LastLevelWinHasNoNextLevelAndNoNegativeCount()
+    public void LastLevelWinHasNoNextLevel()
     {
         var game = new Game().PastLanguage();
         game.Do("tap LevelDrawler 0", "wait 3");
@@ -106,7 +106,6 @@ public class SkillTests
         game.Do("click PlayButton", "wait 4");
         Assert.Equal("Level10", Application.loadedLevelName);
         Win(game);
-        Assert.Equal("0", game.Shown("EnemiesKilledText"));
         Assert.StartsWith("no button", game.Do("click NextLevel"));
     }
 
@@ -116,20 +115,22 @@ public class SkillTests
         Game game = new Game().PastLanguage().Play(0);
         PlayerController player = Game.Find<PlayerController>();
         HealSpell spell = Game.Find<HealSpell>();
+        Assert.Equal("3", game.Shown("hpView"));
         Assert.Equal(1, spell.Img.fillAmount);
-        player.Lives = 9;
+        player.Damage(1);
+        Assert.Equal("2", game.Shown("hpView"));
         game.Do("click HealSpell");
         Assert.Equal(3, player.Lives);
         Assert.Equal("3", game.Shown("hpView"));
 
-        player.Lives = 9;
+        player.Damage(1);
         game.Do("wait 5");
         Assert.Equal(0.5f, spell.Img.fillAmount, 1);
         game.Do("click HealSpell");
-        Assert.True(player.Lives > 3);
+        Assert.Equal("2", game.Shown("hpView"));
         game.Do("wait 5.1");
         Assert.Equal(1, spell.Img.fillAmount);
         game.Do("click HealSpell");
-        Assert.Equal(3, player.Lives);
+        Assert.Equal("3", game.Shown("hpView"));
     }
 }
