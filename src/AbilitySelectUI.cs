@@ -47,9 +47,10 @@ public class AbilitySelectUI : MonoBehaviour {
 
             skillDraw.Init(skillInst.icoSkill, skillInst.nameSkill, false);
 
-            // The first skill is shown as selected, but SkillsManager is not told.
+            // The first skill is shown as selected, and SkillsManager is told so.
             if(counter==0)
             {
+                SkillsManager.setSkill(skillInst.nameSkill);
                 skillDraw.Select();
                 currSkillText.text = I2.Loc.ScriptLocalization.Get(skillInst.nameSkill);
             }

@@ -27,7 +27,7 @@ public class SkillTests
     }
 
     [Fact]
-    public void SkillListShowsEverySkillAndUseSkillRunsTheChosenOne()
+    public void SkillListShowsEverySkillAndUseSkillRunsTheOneShown()
     {
         var game = new Game().PastLanguage();
         game.Do("tap LevelDrawler 0", "wait 3");
@@ -47,6 +47,12 @@ public class SkillTests
         game.Do("tap ClickCatcher");
         Assert.Equal(1, player.Weapon.factorDamage);
         Assert.False(SkillsManager.Singleton.Active);
+
+        // Reopened, the window shows the first skill again, and that is the one the battle runs.
+        game.Do("click OpenPauseMenu", "click LoadMenu", "wait 4", "tap LevelDrawler 0", "wait 3");
+        Assert.Equal("Acceleration", game.Shown("currSkillText"));
+        game.Do("click PlayButton", "wait 4", "click UseSkill");
+        Assert.True(Game.Find<PlayerController>().speed > speed);
     }
 
     [Fact]
