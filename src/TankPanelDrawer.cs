@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// An element of the tank selection list: draws its tank through the SelectedTankDrawer beside it,
-/// and a click on its button selects the tank and keeps it as the default one.
+/// and a click on its button selects the tank.
 /// </summary>
 [RequireComponent(typeof(SelectedTankDrawer))]
 public class TankPanelDrawer : MonoBehaviour
@@ -23,7 +23,6 @@ public class TankPanelDrawer : MonoBehaviour
 
     public void OnClick()
     {
-        GameManager.SaveData.DefaultTankId = id;
-        GameManager.SelectedTank = PlayerTank_all.Tank(id).Entity;
+        GameManager.SelectTankByName(id);
     }
 }

@@ -45,7 +45,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void TankElementClickSetsStatsAndLastsToNextStart()
+    public void TankElementClickSetsStatsForTheRunAndALockedOneFallsBackAfterAReset()
     {
         var game = new Game().PastLanguage();
         FirstLevelDone();
@@ -54,10 +54,13 @@ public class MenuTests
         game.Do("tap TankSelectionElement 1", "wait 0.5");
         string gun = game.Shown("GunTypeText");
         Assert.NotEqual("Common", gun);
-
-        game.Restart();
-        game.PastLanguage().Do("tap LevelDrawler 0", "wait 3");
+        game.Do("click OpenLastMenu", "wait 3", "tap LevelDrawler 0", "wait 3");
         Assert.Equal(gun, game.Shown("GunTypeText"));
+
+        game.Do("click OpenLastMenu", "wait 3", "click DeffaulData", "tap LevelDrawler 0", "wait 3");
+        Assert.Equal("Common", game.Shown("GunTypeText"));
+        game.Do("click PlayButton", "wait 4");
+        Assert.Equal("PlayerScout0(Clone)", GamemodeManager.Player.name);
     }
 
     [Fact]
