@@ -8,14 +8,14 @@ public class PhisicsZones : MonoBehaviour
     public EffectZone Effect;
 
     /// <summary>
-    /// Only colliders tagged red or blue that carry a Vehicle get the zone effect; enter and exit
+    /// Only colliders tagged red or blue whose object or a parent carries a Vehicle get the zone effect; enter and exit
     /// must stay symmetric so effects are removed again.
     /// </summary>
     public void OnTriggerEnter(Collider coll)
     {
         if (coll.tag =="red" || coll.tag == "blue")
         {
-            Vehicle V = coll.transform.GetComponent<Vehicle>();
+            Vehicle V = coll.GetComponentInParent<Vehicle>();
             if (V != null)
                 V.OnEnterZone(Effect);
         }
@@ -24,7 +24,7 @@ public class PhisicsZones : MonoBehaviour
     {
         if (coll.tag == "red" || coll.tag == "blue")
         {
-            Vehicle V = coll.transform.GetComponent<Vehicle>();
+            Vehicle V = coll.GetComponentInParent<Vehicle>();
             if (V != null)
                 V.OnExitZone(Effect);
         }

@@ -29,7 +29,7 @@ public class PlayerController : Vehicle
 
     /// <summary>
     /// The stick's up is the world's forward (+z): the hull turns toward the stick at turningSpeed
-    /// degrees a second and drives ahead at speed times the stick's length.
+    /// degrees a second and drives ahead at speed times the stick's length, divided by the zone's friction.
     /// </summary>
     protected override void FixedUpdate()
     {
@@ -39,7 +39,7 @@ public class PlayerController : Vehicle
             return;
         Quaternion look = Quaternion.LookRotation(new Vector3(move.x, 0, move.y));
         transform.rotation = Quaternion.RotateTowards(transform.rotation, look, turningSpeed * Time.fixedDeltaTime);
-        transform.position += transform.forward * speed * Mathf.Min(move.magnitude, 1) * Time.fixedDeltaTime;
+        transform.position += transform.forward * speed / Friction * Mathf.Min(move.magnitude, 1) * Time.fixedDeltaTime;
     }
 
     /// <summary>

@@ -32,6 +32,9 @@ public class Vehicle : Pathfinding.AIPath, IKillable
     private EffectZone _zone;
     private int _zonesIn;
 
+    /// <summary>The zone's friction, that divides the driving speed.</summary>
+    protected float Friction { get { return Mathf.Max(_zone.Friction, 0.1f); } }
+
     protected override void Start()
     {
         base.Start();
@@ -46,7 +49,7 @@ public class Vehicle : Pathfinding.AIPath, IKillable
         // The path is followed at the speed that the zone's friction leaves, while skills that
         // change speed keep their own value.
         float fullSpeed = speed;
-        speed = fullSpeed / Mathf.Max(_zone.Friction, 0.1f);
+        speed = fullSpeed / Friction;
         base.Update();
         speed = fullSpeed;
         // Once the friction has eased back to 1 after the last zone, the effect ends.

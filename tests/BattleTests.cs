@@ -215,4 +215,25 @@ public class BattleTests
         Engine.Run(1);
         Assert.InRange(Speed(), 2.5f, 3.5f);
     }
+
+    [Fact]
+    public void ThePlayersTankDrivesSlowerInTheFrictionZoneAndAtFullSpeedAfter()
+    {
+        var game = PlayWith("PlayerScout0");
+        Bounds zone = Object.FindObjectOfType<PhisicsZones>().GetComponent<BoxCollider>().bounds;
+        Player.position = new Vector3(zone.center.x, Player.position.y, zone.min.z - 5);
+        float Speed()
+        {
+            Vector3 from = Player.position;
+            game.Do("wait 0.5");
+            return Vector3.Distance(from, Player.position) / 0.5f;
+        }
+        game.Do("stick LeftJoystick 0 60");
+        Assert.InRange(Speed(), 5.5f, 6.5f);
+        Assert.True(StepUntil(() => Player.position.z > zone.min.z + 1, 3));
+        Assert.InRange(Speed(), 1.5f, 2.5f);
+        Assert.True(StepUntil(() => Player.position.z > zone.max.z + 1, 10));
+        game.Do("wait 1");
+        Assert.InRange(Speed(), 5.5f, 6.5f);
+    }
 }
