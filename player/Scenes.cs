@@ -94,7 +94,7 @@ public static class Scenes
         var camera = new GameObject("MapCamera");
         camera.tag = "MainCamera";
         camera.AddComponent<Camera>();
-        camera.AddComponent<CameraDragable>();
+        camera.AddComponent<CameraDragable>().SmoothTime = 0.3f;
         AstarPath astar = new GameObject("AstarPath").AddComponent<AstarPath>();
         astar.graphs = new NavGraph[] { new GridGraph { center = new Vector3(560, 0, 0), width = 120, depth = 24, nodeSize = 10, height = 10 } };
         var map = new GameObject("Map");
@@ -122,6 +122,10 @@ public static class Scenes
         levelCamera.camera = camera.transform;
         levelCamera.camPosOffset = new Vector3(0, 60, -60);
         levelCamera.twinLimit = new Twin.TwinObject();
+        // A step's drag of over 30 pixels adds a glide of 10 pixels a step for 0.3 s.
+        levelCamera.deltaForce = 30;
+        levelCamera.addFoceValue = 10;
+        levelCamera.addForceTime = 0.3f;
         Text progress = Label("Progress", levelPanel.transform, -300, 320);
         progress.gameObject.AddComponent<ZoneBinder>().Progress = progress;
         for (int i = 0; i < LevelsContainer.I.Zones[0].Levels.Count; i++)

@@ -64,6 +64,7 @@ public class CameraDragable : MonoBehaviour
     void OnMouseDown()
     {
         _isDragging = true;
+        _curPosition = transform.position;
         _screenPoint = Camera.main.WorldToScreenPoint(gameObject.transform.position);
         // The offset keeps the spot that was grabbed under the pointer, so the camera does not
         // jump.

@@ -80,6 +80,22 @@ public class MenuTests
     }
 
     [Fact]
+    public void AFastSwipeGlidesTheMapOnAndATapDoesNotMoveIt()
+    {
+        var game = new Game().PastLanguage();
+        game.Do("wait 6");
+        Transform camera = GameObject.Find("MapCamera").transform;
+        game.Do("stick Map -300 0", "release Map");
+        float released = camera.position.x;
+        game.Do("wait 0.2");
+        Assert.True(camera.position.x > released + 10);
+        game.Do("wait 1");
+        float stopped = camera.position.x;
+        game.Do("tap Map", "wait 1");
+        Assert.Equal(stopped, camera.position.x);
+    }
+
+    [Fact]
     public void ShopUpgradeTakesThePriceAndRefusesWhenShort()
     {
         var game = new Game().PastLanguage();
