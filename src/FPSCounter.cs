@@ -34,6 +34,7 @@ public class FPSCounter : MonoBehaviour
 
     private void Update()
     {
+        if (Time.deltaTime == 0) return; // paused: a frame of no time has no rate
         _timeleft -= Time.deltaTime;
         _accum += Time.timeScale / Time.deltaTime;
         ++_frames;

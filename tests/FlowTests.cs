@@ -171,7 +171,9 @@ public class FlowTests
         Assert.Equal(time, Time.time);
         Assert.Equal(before, Object.FindObjectsOfType<ChaseTank>().Select(t => t.transform.position));
 
-        game.Do("click ClosePauseMenu", "wait 2");
+        game.Do("click ClosePauseMenu", "wait 0.5");
+        Assert.Matches(@"^\d+\.\d\d FPS$", game.Shown("FpsText"));
+        game.Do("wait 1.5");
         Assert.Null(Game.Find<MenuWindow>());
         Assert.True(Time.time > time + 1.9f);
         Assert.NotEqual(before, Object.FindObjectsOfType<ChaseTank>().Select(t => t.transform.position));
