@@ -255,6 +255,7 @@ public static class Scenes
         explosions.StandartNotPenetratedExplosion = Resources.Load<GameObject>("Prefabs/ExplosionNotPenetrated");
         managers.AddComponent<TimedPooledDestroy>();
         managers.AddComponent<SkillsManager>();
+        managers.AddComponent<Ads.AdmobManager>();
 
         var rig = new GameObject("CameraRig");
         rig.AddComponent<CameraFollow>();

@@ -23,8 +23,31 @@ public static class AdsController
         if (VideoAdClosedEvent != null)
             VideoAdClosedEvent();
     }
+    /// <summary>
+    /// Shows the interstitial through the scene's AdmobManager and calls the closed callback once
+    /// when it closes, or the failed callback once when it fails to load; with no AdmobManager in
+    /// the scene the failed callback is called at once. The static events are not raised here.
+    /// </summary>
     public static void ShowInterstitialAd(InterstitialAdClosed InterstitialAdClosedEvent = null, InterstitialAdFailed InterstitialAdFailedEvent = null)
     {
+        Ads.AdmobManager manager = Object.FindObjectOfType<Ads.AdmobManager>();
+        if (manager == null)
+        {
+            if (InterstitialAdFailedEvent != null)
+                InterstitialAdFailedEvent();
+            return;
+        }
+        Ads.AdEvent closed = null, failed = null;
+        System.Action off = () =>
+        {
+            manager.OnInterstitialClosed -= closed;
+            manager.OnInterstitialFailedToLoad -= failed;
+        };
+        closed = () => { off(); if (InterstitialAdClosedEvent != null) InterstitialAdClosedEvent(); };
+        failed = () => { off(); if (InterstitialAdFailedEvent != null) InterstitialAdFailedEvent(); };
+        manager.OnInterstitialClosed += closed;
+        manager.OnInterstitialFailedToLoad += failed;
+        manager.ShowInterstitial();
     }
 
     /// <summary>

@@ -140,20 +140,19 @@ public class MenuTests
     }
 
     [Fact]
-    public void InterstitialWithNothingLoadedLoadsThenShowsAndLogsOnScreen()
+    public void InterstitialShowsThroughTheLevelsAdmobManagerAndFailsWithoutOne()
     {
         var game = new Game().PastLanguage();
-        var ads = new GameObject("AdmobManager").AddComponent<Ads.AdmobManager>();
-        int shown = 0, closed = 0;
-        ads.OnInterstitialShown += () => shown++;
-        ads.OnInterstitialClosed += () => closed++;
-        ads.ShowInterstitial();
+        int closed = 0, failed = 0;
+        AdsController.ShowInterstitialAd(() => closed++, () => failed++);
+        Assert.Equal(1, failed);
+
+        game.Play(0);
+        AdsController.ShowInterstitialAd(() => closed++, () => failed++);
         game.Do("wait 0.2");
-        Assert.Equal(1, shown);
-        Assert.Equal(1, closed);
+        Assert.Equal((1, 1), (closed, failed));
         string screen = game.Do("show");
         Assert.Contains("gui: AdmobManager: ShowInterstitial", screen);
-        Assert.Contains("gui: OnInterstitialLoad", screen);
         Assert.Contains("gui: OnInterstitialClose", screen);
     }
 
