@@ -137,10 +137,11 @@ public class Host
         {
             Vehicle vehicle = go.GetComponent<Vehicle>();
             EnemyBase enemyBase = go.GetComponent<EnemyBase>();
-            if (vehicle == null && enemyBase == null && go.GetComponent<MoveObject>() == null)
+            bool shot = go.GetComponent<ProjectileBase>() != null;
+            if (vehicle == null && enemyBase == null && !shot && go.GetComponent<MoveObject>() == null)
                 continue;
             Vector3 p = go.transform.position;
-            sb.Append(string.Format(CultureInfo.InvariantCulture, "\n{0} {1} at ({2:F1}, {3:F1}, {4:F1})", enemyBase != null ? "base" : "tank", go.name, p.x, p.y, p.z));
+            sb.Append(string.Format(CultureInfo.InvariantCulture, "\n{0} {1} at ({2:F1}, {3:F1}, {4:F1})", enemyBase != null ? "base" : shot ? "shot" : "tank", go.name, p.x, p.y, p.z));
             if (vehicle != null)
                 sb.Append(" lives " + vehicle.Lives);
             if (enemyBase != null)

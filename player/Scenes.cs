@@ -284,6 +284,9 @@ public static class Scenes
         HealSpell spell = heal.gameObject.AddComponent<HealSpell>();
         spell.Img = heal.gameObject.AddComponent<Image>();
         heal.onClick.AddListener(spell.Activate);
+        // The guns of the second-grade Scout: 0 the straight gun, 1 the multi gun.
+        Btn("SelectGun 0", canvas, 440, 200, () => input.SelectGun(0));
+        Btn("SelectGun 1", canvas, 560, 200, () => input.SelectGun(1));
         // Top left, clear of the far enemies that a tap aims at (every UI rect takes the pointer).
         Label("FpsText", canvas, -560, 280).gameObject.AddComponent<FPSCounter>();
         Label("Logger", canvas, -360, 280).gameObject.AddComponent<Logger>();

@@ -110,7 +110,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void TheMultiShotGunSpreadsItsProjectiles()
+    public void TheSecondGradeScoutSwitchesBetweenItsSpreadingMultiGunAndItsStraightGun()
     {
         var game = PlayWith("PlayerScout1");
         Mark("Ahead", 0, 20);
@@ -118,6 +118,11 @@ public class BattleTests
         float[] yaws = Shots().Select(s => Mathf.DeltaAngle(0, s.transform.eulerAngles.y)).OrderBy(y => y).ToArray();
         Assert.Equal(3, yaws.Length);
         Assert.Equal(new[] { -10f, 0f, 10f }, yaws.Select(y => (float)System.Math.Round(y)));
+
+        game.Do("wait 3", "click SelectGun 0", "tap Ahead", "wait 0.1");
+        Assert.Single(Shots());
+        game.Do("wait 3", "click SelectGun 1", "tap Ahead", "wait 0.1");
+        Assert.Equal(3, Shots().Length);
     }
 
     [Fact]
