@@ -8,19 +8,6 @@ public class BallisticGun : GunBase
     {
         if (Time.time - LastShoot <= ShootDelay)
             return false;
-        LastShoot = Time.time;
-
-        if (ShootSound)
-            ShootSound.Play();
-        if (weapon != null)
-            weapon.TrunkEffect();
-
-        var spelled = SpelledShoots > 0;
-        if (spelled)
-            SpelledShoots--;
-
-        float damage = Damage * (weapon != null ? weapon.factorDamage : 1);
-        float speed = Speed * (weapon != null ? weapon.factorSpeed : 1);
 
         // The shell leaves one unit above the ground; a target beyond MaxDistance is pulled in
         // along the ground.
@@ -31,15 +18,13 @@ public class BallisticGun : GunBase
             to -= flat - flat.normalized * MaxDistance;
 
         // The high arc that lands on the target; out of reach at this speed, the farthest one.
-        float angle = Ballistic.BallsiticArc(Vector2.zero, GetInversed(from, to), speed);
+        float angle = Ballistic.BallsiticArc(Vector2.zero, GetInversed(from, to), ShotSpeed(weapon));
         if (float.IsNaN(angle))
             angle = 45;
         angle *= Mathf.Deg2Rad;
         var dir = flat.normalized * Mathf.Cos(angle) + Vector3.up * Mathf.Sin(angle);
 
-        var go = Instantiate(Projectile, from, Quaternion.LookRotation(dir)) as GameObject;
-        go.SetActive(true);
-        go.GetComponent<ProjectileBase>().Setup(speed, IsRicochet, damage, AmountOfRicochets, IsShards ? AmountOfShards : 0, spelled ? Mathf.Infinity : ArmorPiercingOrSplash, LifeTime, Knockback, spelled, SelectedTeam, true, RadiusShards);
+        Launch(from, dir, weapon, true);
         return true;
     }
 

@@ -176,4 +176,34 @@ public class GunBase : MonoBehaviour
     {
         return true;
     }
+
+    /// <summary>
+    /// The projectile speed after the weapon's speed factor.
+    /// </summary>
+    protected float ShotSpeed(WeaponManager weapon)
+    {
+        return Speed * (weapon != null ? weapon.factorSpeed : 1);
+    }
+
+    /// <summary>
+    /// Starts the cooldown, plays the sound, kicks the barrel back, spends a stored penetrating
+    /// shot and fires one projectile from `from` along dir at the weapon's damage and speed.
+    /// </summary>
+    protected void Launch(Vector3 from, Vector3 dir, WeaponManager weapon, bool ballistic)
+    {
+        LastShoot = Time.time;
+        if (ShootSound)
+            ShootSound.Play();
+        if (weapon != null)
+            weapon.TrunkEffect();
+
+        var spelled = SpelledShoots > 0;
+        if (spelled)
+            SpelledShoots--;
+
+        float damage = Damage * (weapon != null ? weapon.factorDamage : 1);
+        var go = Instantiate(Projectile, from, Quaternion.LookRotation(dir)) as GameObject;
+        go.SetActive(true);
+        go.GetComponent<ProjectileBase>().Setup(ShotSpeed(weapon), IsRicochet, damage, AmountOfRicochets, IsShards ? AmountOfShards : 0, spelled ? Mathf.Infinity : ArmorPiercingOrSplash, LifeTime, Knockback, spelled, SelectedTeam, ballistic, RadiusShards);
+    }
 }

@@ -48,29 +48,14 @@ public class PlasmaGun : GunBase
     {
         if (_overheatReached || Time.time - LastShoot <= ShootDelay)
             return false;
-        LastShoot = Time.time;
         _currentTemp += _heatPerShot;
-
-        if (ShootSound)
-            ShootSound.Play();
-        if (weapon != null)
-            weapon.TrunkEffect();
-
-        var spelled = SpelledShoots > 0;
-        if (spelled)
-            SpelledShoots--;
-
-        float damage = Damage * (weapon != null ? weapon.factorDamage : 1);
-        float speed = Speed * (weapon != null ? weapon.factorSpeed : 1);
 
         // The charge flies level, one unit above the ground, toward the target.
         from.y = GamemodeManagerBase.Ground.position.y + 1;
         var dir = to - from;
         dir.y = 0;
 
-        var go = Instantiate(Projectile, from, Quaternion.LookRotation(dir)) as GameObject;
-        go.SetActive(true);
-        go.GetComponent<ProjectileBase>().Setup(speed, IsRicochet, damage, AmountOfRicochets, IsShards ? AmountOfShards : 0, spelled ? Mathf.Infinity : ArmorPiercingOrSplash, LifeTime, Knockback, spelled, SelectedTeam, false, RadiusShards);
+        Launch(from, dir, weapon, false);
         return true;
     }
 }
