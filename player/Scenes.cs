@@ -122,7 +122,7 @@ public static class Scenes
         levelCamera.camera = camera.transform;
         levelCamera.camPosOffset = new Vector3(0, 60, -60);
         levelCamera.twinLimit = new Twin.TwinObject();
-        // A step's drag of over 30 pixels adds a glide of 10 pixels a step for 0.3 s.
+        // A step's drag of over 30 pixels glides on as 10 more pixels of drag a step for 0.3 s.
         levelCamera.deltaForce = 30;
         levelCamera.addFoceValue = 10;
         levelCamera.addForceTime = 0.3f;
