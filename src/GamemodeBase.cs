@@ -108,7 +108,9 @@ public abstract class GamemodeBase : MonoBehaviour
         // Как только выполняется условие победы - отключаем управление, деактивируем всех юнитов, показыаем выйгрыш. 
         if (!_isEnded)
         {
-            
+            //Формируем класс с результатами игровой сессии до очистки поля, чтобы убитые при этом танки не попали в счёт
+            GameManager.LastLevelResult = GetResult();
+
             Vehicle[] vehicles = FindObjectsOfType<Vehicle>();
             
             foreach (Vehicle vehicle in vehicles)
@@ -128,8 +130,6 @@ public abstract class GamemodeBase : MonoBehaviour
             if (GameManager.SelectedLevel == null)
                 LevelsContainer.I.SelectLevel(1, 0);
 
-            //Формируем класс с результатами игровой сессии 
-            GameManager.LastLevelResult = GetResult();
             GameManager.CanSwitchToNextLevel = true;
             //Отключаем управление и включаем окно выйгрыша
             InputManager.i.DisableInput();

@@ -13,12 +13,24 @@ public class FlowTests
     /// Plays as a user reading `show` does, with Mega ammo chosen: backs off from a tank that is near
     /// enough to see the player, drives toward a target out of reach, else uses the skill and taps
     /// the target (the base or boss first, else the nearest tank). True once the win window shows.
+    /// `killed` gets the enemy tanks (not turrets) seen destroyed before the round ended: it looks
+    /// every 0.1 s, inside the 0.2 s that the round waits before it ends and clears the field.
     /// </summary>
-    static bool Fight(Game game, float seconds = 90, ISet<ChaseTank> seen = null)
+    static bool Fight(Game game, float seconds = 90, ISet<ChaseTank> killed = null)
     {
+        var seen = new HashSet<ChaseTank>();
+        void Wait()
+        {
+            for (int i = 0; i < 5 && Game.Find<WinMenu>() == null; i++)
+            {
+                seen.UnionWith(Object.FindObjectsOfType<ChaseTank>());
+                game.Do("wait 0.1");
+                if (Game.Find<WinMenu>() == null)
+                    killed?.UnionWith(seen.Where(t => t == null && !t.I_Turret));
+            }
+        }
         for (float t = 0; t < seconds; t += 0.5f)
         {
-            seen?.UnionWith(Object.FindObjectsOfType<ChaseTank>());
             if (Game.Find<WinMenu>() != null)
                 return true;
             PlayerController player = Game.Find<PlayerController>();
@@ -31,7 +43,7 @@ public class FlowTests
                 .OrderBy(Distance).ToArray();
             if (enemies.Length == 0)
             {
-                game.Do("wait 0.5");
+                Wait();
                 continue;
             }
             GameObject threat = enemies.FirstOrDefault(go => go.GetComponent<ChaseTank>() is ChaseTank tank && Distance(go) < tank.LookDistance + 3);
@@ -39,11 +51,14 @@ public class FlowTests
             if (threat != null || Distance(target) > 50)
             {
                 Vector3 d = (target.transform.position - me).normalized * (threat != null ? -60 : 60);
-                game.Do($"stick LeftJoystick {d.x:F0} {d.z:F0}", "wait 0.5", "release LeftJoystick");
+                game.Do($"stick LeftJoystick {d.x:F0} {d.z:F0}");
+                Wait();
+                game.Do("release LeftJoystick");
                 continue;
             }
             int k = Engine.Objects.Where(go => go.activeInHierarchy && go.name == target.name).ToList().IndexOf(target);
-            game.Do("click UseSkill", $"tap {target.name} {k}", "wait 0.5");
+            game.Do("click UseSkill", $"tap {target.name} {k}");
+            Wait();
         }
         return Game.Find<WinMenu>() != null;
     }
@@ -115,9 +130,9 @@ public class FlowTests
     {
         Game game = Play(After(level), level);
         Assert.Equal(mode, GamemodeManager.CurrentGamemode.GetGamemodeType().ToString());
-        var seen = new HashSet<ChaseTank>();
-        Assert.True(Fight(game, seen: seen));
-        Assert.Equal(seen.Count(t => t == null && !t.I_Turret).ToString(), game.Shown("EnemiesKilledText"));
+        var killed = new HashSet<ChaseTank>();
+        Assert.True(Fight(game, killed: killed));
+        Assert.Equal(killed.Count.ToString(), game.Shown("EnemiesKilledText"));
         Assert.Equal(1f, Time.timeScale);
         Assert.DoesNotContain(Object.FindObjectsOfType<ChaseTank>(), t => t.Lives > 0);
         Assert.True(GamemodeManager.CurrentGamemode.BossObject == null);
