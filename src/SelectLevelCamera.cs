@@ -171,6 +171,10 @@ public class SelectLevelCamera : MonoBehaviour
             _mouseOldX = Input.touches[0].position.x;
 
         }
+        else
+        {
+            delta = 0f;
+        }
 
         // A fast swipe beyond deltaForce adds inertia in that direction.
         if (Mathf.Abs(delta) > deltaForce)

@@ -80,7 +80,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void AFastSwipeGlidesTheMapOnAndATapDoesNotMoveIt()
+    public void AFastSwipeGlidesTheMapOnAndComesToRestInsideItAndATapDoesNotMoveIt()
     {
         var game = new Game().PastLanguage();
         game.Do("wait 6");
@@ -93,6 +93,15 @@ public class MenuTests
         float stopped = camera.position.x;
         game.Do("tap Map", "wait 1");
         Assert.Equal(stopped, camera.position.x);
+
+        // Two frames on, the last fixed step before the release sees more than deltaForce of drag:
+        // the glide still ends, and the camera comes to rest inside the map's limits.
+        game.Do("wait 0.034", "stick Map 300 0", "release Map", "wait 30");
+        Vector2 limits = Game.Find<SelectLevelCamera>().limiterPosX;
+        float rest = camera.position.x;
+        Assert.InRange(rest, limits.x, limits.y);
+        game.Do("wait 1");
+        Assert.Equal(rest, camera.position.x);
     }
 
     [Fact]
