@@ -35,13 +35,14 @@ public class CommonGUICommands : MonoBehaviour
     }
 
     /// <summary>
-    /// Resets the money to 3150, resets the levels and every tank's upgrade stage, saves, and then
-    /// reloads everything into the live game state.
+    /// Resets the money to 3150, resets the levels, every tank's upgrade stage and the chosen tank
+    /// (back to the Scout, id 0), saves, and then reloads everything into the live game state.
     /// </summary>
     public void DeffaulData()
     {
         GameManager.SaveData.Moneys = 3150;
         GameManager.SaveData.DeffaultLevels();
+        GameManager.SaveData.DefaultTankId = 0;
 
         foreach (var x in PlayerTank_all.List.Values)
             x.Entity.UpgradeStage = 0;

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// An element of the tank selection list: draws its tank through the SelectedTankDrawer beside it,
-/// and a click on its button selects the tank.
+/// and a click on its button selects the tank and keeps it as the default one.
 /// </summary>
 [RequireComponent(typeof(SelectedTankDrawer))]
 public class TankPanelDrawer : MonoBehaviour
@@ -23,6 +23,7 @@ public class TankPanelDrawer : MonoBehaviour
 
     public void OnClick()
     {
-        GameManager.SelectTankByName(id);
+        GameManager.SaveData.DefaultTankId = id;
+        GameManager.SelectedTank = PlayerTank_all.Tank(id).Entity;
     }
 }

@@ -45,18 +45,21 @@ public class MenuTests
     }
 
     [Fact]
-    public void TankElementClickSetsStatsForTheRunAndALockedOneFallsBackAfterAReset()
+    public void AChosenTankHoldsThroughABattleAndTheNextStartAndTheResetBringsBackTheScout()
     {
         var game = new Game().PastLanguage();
         FirstLevelDone();
-        game.Do("tap LevelDrawler 0", "wait 3");
+        game.Do("click SaveData", "tap LevelDrawler 0", "wait 3");
         Assert.Equal("Common", game.Shown("GunTypeText"));
-        game.Do("tap TankSelectionElement 1", "wait 0.5");
-        string gun = game.Shown("GunTypeText");
-        Assert.NotEqual("Common", gun);
-        game.Do("click OpenLastMenu", "wait 3", "tap LevelDrawler 0", "wait 3");
-        Assert.Equal(gun, game.Shown("GunTypeText"));
+        game.Do("tap TankSelectionElement 2", "wait 0.5", "click PlayButton", "wait 4");
+        Assert.Equal("PlayerPlasma0(Clone)", GamemodeManager.Player.name);
+        game.Do("click OpenPauseMenu", "click LoadMenu", "wait 4", "tap LevelDrawler 0", "wait 3");
+        Assert.Equal("AutomatGun", game.Shown("GunTypeText"));
+        Assert.Equal("20", game.Shown("AmmoText"));
 
+        game.Restart();
+        game.Do("wait 4", "tap LevelDrawler 0", "wait 3");
+        Assert.Equal("AutomatGun", game.Shown("GunTypeText"));
         game.Do("click OpenLastMenu", "wait 3", "click DeffaulData", "tap LevelDrawler 0", "wait 3");
         Assert.Equal("Common", game.Shown("GunTypeText"));
         game.Do("click PlayButton", "wait 4");
