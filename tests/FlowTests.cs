@@ -21,12 +21,13 @@ public class FlowTests
         var seen = new HashSet<ChaseTank>();
         void Wait()
         {
-            for (int i = 0; i < 5 && Game.Find<WinMenu>() == null; i++)
+            for (int i = 0; i < 5; i++)
             {
                 seen.UnionWith(Object.FindObjectsOfType<ChaseTank>());
                 game.Do("wait 0.1");
-                if (Game.Find<WinMenu>() == null)
-                    killed?.UnionWith(seen.Where(t => t == null && !t.I_Turret));
+                if (Game.Find<WinMenu>() != null)
+                    return;
+                killed?.UnionWith(seen.Where(t => t == null && !t.I_Turret));
             }
         }
         for (float t = 0; t < seconds; t += 0.5f)
