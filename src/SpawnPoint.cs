@@ -44,8 +44,10 @@ public class SpawnPoint : MonoBehaviour {
             tank._state = ChaseTankState.Wandering;
             Father.CompliteSpawn();
             if (GateT != null) {
-                // Closes the gate by moving it back along +up.
-                Gate.Enable(GateT.position, GateT.position + GateT.up);
+                // Closes the gate by moving it back along +up from where the opening was headed;
+                // an opening still running is cut short, so the close is not dropped.
+                Gate.Default();
+                Gate.Enable(GateT.position, Gate.endPoint + GateT.up);
             }
         }
     }
