@@ -108,7 +108,7 @@ public class ScreenManager : MonoBehaviour
 			yield return new WaitForEndOfFrame();
 		}
 		
-		if (closeAfterTransition)
+		if (closeAfterTransition && !anim.GetBool(m_OpenParameterId))
 			anim.gameObject.SetActive(false);
 	}
 }

@@ -42,6 +42,13 @@ public class MenuTests
         game.Do("wait 1");
         Assert.False(curtain.leftPanel.activeSelf || curtain.rightPanel.activeSelf);
         Assert.Equal(-640, curtain.leftPanel.transform.localPosition.x, 1);
+
+        // The map's panel, opened again in the frame that it was closed in, stays open.
+        ScreenManager screens = MainMenuController.i.ScreenManager;
+        screens.OpenPanel(MainMenuController.i.SelectTankWindow);
+        screens.OpenLast();
+        game.Do("wait 0.1");
+        Assert.True(screens.initiallyOpen.gameObject.activeSelf);
     }
 
     [Fact]
