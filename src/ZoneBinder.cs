@@ -29,7 +29,9 @@ public class ZoneBinder : MonoBehaviour
     }
 
     void Draw() {
-        // Shows progress as one-based, e.g. progress 2 in a zone of 10 levels reads "3 / 10".
-        Progress.text = GameManager.progress + 1 + " / " + LevelsContainer.CountLevel(Zone);
+        // Shows this zone's share of the progress as one-based, e.g. progress 2 in a first zone
+        // of 10 levels reads "3 / 10"; levels of the zones before it are not counted.
+        int progress = Mathf.Clamp(GameManager.progress - LevelsContainer.getProgress(Zone - 1, 0), -1, LevelsContainer.CountLevel(Zone) - 1);
+        Progress.text = progress + 1 + " / " + LevelsContainer.CountLevel(Zone);
     }
 }
