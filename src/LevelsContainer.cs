@@ -219,8 +219,7 @@ public class LevelsContainer : ScriptableObject
             {
                 Zones[0].Levels[i].Done = true;
             }
-        // Listeners get zone index 1 here, even though zone 0 was the one changed.
-        SignalProgress(1, progress);
+        SignalProgress(0, progress);
     }
 
     //loading levels
