@@ -61,7 +61,8 @@ public class LoadingUI : MonoBehaviour
         // The Animator is disabled; movement comes from UIMoveTweener on the panels.
         _animator = GetComponent<Animator>();
         _animator.enabled = false;
-        if (IsAutoStart)
+        // A scene load asked for before Start keeps the curtain closing.
+        if (IsAutoStart && _sceneName == string.Empty)
         {
             StartOpen();
         }
@@ -81,8 +82,12 @@ public class LoadingUI : MonoBehaviour
 
     public void LoadSceneByName(string sceneName)
     {
-        // Skipped before Start has fetched the animator, unlike LoadSceneById, which needs it
-        // already set.
+        // Fetches the animator itself when Start has not run yet, as OpenMenu does, so a panel
+        // shown just now still loads; skipped only without an Animator.
+        if (_animator == null)
+        {
+            _animator = GetComponent<Animator>();
+        }
         if (_animator != null)
         {
             Show();
