@@ -151,6 +151,7 @@ namespace Ads
 			else
 			{
 				showIBannerAsap = true;
+				iBannerIsLoading = true;
 				admob.Admob.Instance().loadInterstitial(); 
 			}
 			// Cleared after every call so one loaded ad is never shown twice.
