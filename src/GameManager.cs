@@ -80,8 +80,9 @@ public static class GameManager
                 }
                 Debug.Log("Taks is save");
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                Debug.LogError(e);
             }
         }
 
@@ -188,8 +189,9 @@ public static class GameManager
                 }
                 Debug.Log("Levels is save");
             }
-            catch (IOException)
+            catch (IOException e)
             {
+                Debug.LogError(e);
             }
         }
         private static object ByteArrayToObject(byte[] arrBytes)
