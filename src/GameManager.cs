@@ -367,7 +367,7 @@ public static class GameManager
         //Если соответствующий танк десериализации найден, тогда вызывается сигнал об обновлении SelectedTank
         if (tank != null)
         {
-            SelectedTank = tank;
+            _selectedTank = tank;
             if (OnSelectedTankChanged!=null)
                 OnSelectedTankChanged(SelectedTank);
         }
