@@ -31,7 +31,8 @@ public class ZoneBinder : MonoBehaviour
     void Draw() {
         // Shows this zone's share of the progress as one-based, e.g. progress 2 in a first zone
         // of 10 levels reads "3 / 10"; levels of the zones before it are not counted.
-        int progress = Mathf.Clamp(GameManager.progress - LevelsContainer.getProgress(Zone - 1, 0), -1, LevelsContainer.CountLevel(Zone) - 1);
-        Progress.text = progress + 1 + " / " + LevelsContainer.CountLevel(Zone);
+        int levels = LevelsContainer.CountLevel(Zone);
+        int progress = Mathf.Clamp(GameManager.progress - LevelsContainer.getProgress(Zone - 1, 0), -1, levels - 1);
+        Progress.text = progress + 1 + " / " + levels;
     }
 }
