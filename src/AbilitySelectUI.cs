@@ -31,7 +31,7 @@ public class AbilitySelectUI : MonoBehaviour {
         // skillDrawlerOffset.
         foreach (var skill in SkillsManager.getAllSkill)
         {
-            GameObject skillDrawlerGO = Instantiate(skillDrawlerPrefab, skillsScrollContainer.position, skillsScrollContainer.rotation) as GameObject;
+            GameObject skillDrawlerGO = Instantiate(skillDrawlerPrefab, skillsScrollContainer.position, skillsScrollContainer.rotation);
             RectTransform skillDrawlerRT = skillDrawlerGO.GetComponent<RectTransform>();
             skillDrawlerRT.SetParent(skillsScrollContainer);
             skillDrawlerRT.localScale = Vector3.one;

@@ -5,9 +5,9 @@ public class CameraFollow : MonoBehaviour
 
     private void Update()
     {
-        // The bool cast is Unity's check, which also treats a destroyed target as missing so a new
-        // player is searched for.
-        if (!(bool)_target)
+        // Unity's bool check also treats a destroyed target as missing, so a new player is searched
+        // for.
+        if (!_target)
         {
             foreach (var player in FindObjectsOfType<PlayerController>())
             {

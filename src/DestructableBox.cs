@@ -36,7 +36,7 @@ public class DestructableBox : MonoBehaviour, IKillable
     {
         if (DestroyExplosion)
         {
-            GameObject Temp = Instantiate(Explosion, transform.position, transform.rotation) as GameObject;
+            GameObject Temp = Instantiate(Explosion, transform.position, transform.rotation);
             Destroy(Temp, 2.0f);
         }
         // Only crates marked needDestroy count toward DestroingObjectsCount.

@@ -78,7 +78,7 @@ public class EnemySpawnerContinuous : MonoBehaviour
                     ContinuousWaveEntity entity = _possibleObjectsToSpawn[0];
                     Transform point = (GamemodeManagerBase.Singleton as GamemodeManager).GetSpawnPoint(Team.Blue);
                     Vector3 position = point.position;
-                    GameObject go = Instantiate(entity.Object, position, point.rotation) as GameObject;
+                    GameObject go = Instantiate(entity.Object, position, point.rotation);
                     _currentAmount++;
                     _spawnedObjects.Add(go);
 

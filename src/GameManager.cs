@@ -396,7 +396,7 @@ public static class GameManager
 
         int reward = 0;
 
-        int baseReward = (int)_selectedLevel.RewardMoney / 3;
+        int baseReward = _selectedLevel.RewardMoney / 3;
         //награда за завершение
         reward += baseReward;
 
@@ -404,7 +404,7 @@ public static class GameManager
         float enemyPercentage = GamemodeManager.DestroingObjectsCount == 0 ? 1f : (float)GamemodeManager.DestroingObject / GamemodeManager.DestroingObjectsCount;
             reward += Mathf.FloorToInt(baseReward* enemyPercentage);
         //награда за кол-во жизней
-            float lifePercentage = (float)GamemodeManager.Player.Lives / GamemodeManager.PlayersLifeMax;
+            float lifePercentage = GamemodeManager.Player.Lives / GamemodeManager.PlayersLifeMax;
             reward += Mathf.FloorToInt(baseReward * lifePercentage);
 
             LevelsContainer.SelectedLevel = SaveData.Levels.Create(LevelsContainer.getProgress(LevelsContainer.I.SelectedZone, LevelsContainer.I.SelectedLevelId), true, enemyPercentage == 1f, lifePercentage == 1f);

@@ -42,11 +42,11 @@ public abstract class GamemodeBase : MonoBehaviour
         //Создание босса - должно быть разделено
         if (this is GamemodeBoss || this is GamemodeArena)
         {
-            BossObject = Instantiate(GameManager.SelectedLevel.Boss, GM_PVE.SpawnBossPoint.transform.position, GM_PVE.SpawnBossPoint.transform.rotation) as GameObject;
+            BossObject = Instantiate(GameManager.SelectedLevel.Boss, GM_PVE.SpawnBossPoint.transform.position, GM_PVE.SpawnBossPoint.transform.rotation);
         }
         else if (this is GamemodeDestroyBase)
         {
-            BossObject = Instantiate(GameManager.SelectedLevel.Boss, GM_PVE.SpawnBasePoint.transform.position, GM_PVE.SpawnBasePoint.transform.rotation) as GameObject;
+            BossObject = Instantiate(GameManager.SelectedLevel.Boss, GM_PVE.SpawnBasePoint.transform.position, GM_PVE.SpawnBasePoint.transform.rotation);
         }
         if (!(this is GamemodeArena))
         {

@@ -202,7 +202,7 @@ public class GunBase : MonoBehaviour
             SpelledShoots--;
 
         float damage = Damage * (weapon != null ? weapon.factorDamage : 1);
-        var go = Instantiate(Projectile, from, Quaternion.LookRotation(dir)) as GameObject;
+        var go = Instantiate(Projectile, from, Quaternion.LookRotation(dir));
         go.SetActive(true);
         go.GetComponent<ProjectileBase>().Setup(ShotSpeed(weapon), IsRicochet, damage, AmountOfRicochets, IsShards ? AmountOfShards : 0, spelled ? Mathf.Infinity : ArmorPiercingOrSplash, LifeTime, Knockback, spelled, SelectedTeam, ballistic, RadiusShards);
     }

@@ -107,7 +107,7 @@ public class LevelDrawlerThreeD : MonoBehaviour
                 return;
             }
             indexPointEnemy = Random.Range(0, pointsEnemy.Length);
-            GameObject newEnemy = Instantiate(le.newEnemy, pointsEnemy[indexPointEnemy].position, Quaternion.identity) as GameObject;
+            GameObject newEnemy = Instantiate(le.newEnemy, pointsEnemy[indexPointEnemy].position, Quaternion.identity);
             indexPointEnemy++;
             ChaseTank t = newEnemy.GetComponent<ChaseTank>();
             newEnemy.transform.localScale *= 2.5f;

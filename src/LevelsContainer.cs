@@ -210,7 +210,7 @@ public class LevelsContainer : ScriptableObject
     /// </summary>
     public void UpdateZoneProgress(int progress)
     {
-        Zones[0].Progress = (ObscuredInt)progress;
+        Zones[0].Progress = progress;
             for (int i = 0; i < Zones[0].Levels.Count; i++)
             {
                 Zones[0].Levels[i].Done = false;

@@ -117,7 +117,7 @@ public class SelectLevelWindow : MonoBehaviour
 
     private void CreateStandardGround(int zoneN)
     {
-        GameObject ground = Instantiate(groundStandardPrefab, new Vector3(_groundCreatorCursor, 0, 0), Quaternion.identity) as GameObject;
+        GameObject ground = Instantiate(groundStandardPrefab, new Vector3(_groundCreatorCursor, 0, 0), Quaternion.identity);
         ground.transform.parent = sceneContainer.transform;
         ground.transform.localScale = Vector3.one;
         ground.transform.localPosition = new Vector3(ground.transform.localPosition.x, 0, 0);
@@ -130,7 +130,7 @@ public class SelectLevelWindow : MonoBehaviour
 
     private void CreateBorderGround(int zoneN)
     {
-        GameObject ground = Instantiate(groundBorderPrefab, new Vector3(_groundCreatorCursor, 0, 0), Quaternion.identity) as GameObject;
+        GameObject ground = Instantiate(groundBorderPrefab, new Vector3(_groundCreatorCursor, 0, 0), Quaternion.identity);
         ground.transform.parent = sceneContainer.transform;
         ground.transform.localScale = Vector3.one;
         ground.transform.localPosition = new Vector3(ground.transform.localPosition.x, 0, 0);
@@ -155,7 +155,7 @@ public class SelectLevelWindow : MonoBehaviour
 
     private void CreateDarkZone()
     {
-        GameObject ground = Instantiate(darkZonePrefab, new Vector3(_groundCreatorCursor, 0, 0), Quaternion.identity) as GameObject;
+        GameObject ground = Instantiate(darkZonePrefab, new Vector3(_groundCreatorCursor, 0, 0), Quaternion.identity);
         ground.transform.parent = sceneContainer.transform;
         ground.transform.localScale = Vector3.one;
         ground.transform.localPosition = new Vector3(ground.transform.localPosition.x, 0, 0);
@@ -177,7 +177,7 @@ public class SelectLevelWindow : MonoBehaviour
         {
             Vector3 pos = new Vector3(_drawlerCreatorCursor, sceneContainer.transform.position.y, sceneContainer.transform.position.z);
             
-            GameObject drawler = Instantiate(levelDrawlerPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject drawler = Instantiate(levelDrawlerPrefab, Vector3.zero, Quaternion.identity);
 
             drawler.transform.SetParent(sceneContainer.transform);
             drawler.transform.position = pos;

@@ -77,7 +77,7 @@ public class SelectTankWindow : MonoBehaviour {
 
         for (int i = 0; i < activeTanks.Count; i++) {
             TankEntity te = activeTanks[i];
-            GameObject go = Instantiate(TankSelectionElementPrefab, TankSelectionScroll.panel.transform.position, TankSelectionScroll.panel.transform.rotation) as GameObject;
+            GameObject go = Instantiate(TankSelectionElementPrefab, TankSelectionScroll.panel.transform.position, TankSelectionScroll.panel.transform.rotation);
             RectTransform rt = go.GetComponent<RectTransform>();
             rt.SetParent(TankSelectionScroll.panel);
             // The first element's width sets the spacing for all; elements are laid out left to

@@ -30,7 +30,7 @@ public class StraightGun : GunBase
 
         if (ShootEffect)
         {
-            var effect = Instantiate(ShootEffect, transform.position, transform.rotation) as GameObject;
+            var effect = Instantiate(ShootEffect, transform.position, transform.rotation);
             effect.AddComponent<DestroyByTime>().TimeToDestroy = 2;
         }
 
@@ -76,7 +76,7 @@ public class StraightGun : GunBase
 
             if (i == 0)
             {
-                go = Instantiate(Projectile, from, rotation) as GameObject;
+                go = Instantiate(Projectile, from, rotation);
             }
             else
             {
@@ -86,13 +86,13 @@ public class StraightGun : GunBase
                 {
                     left = true;
                     rightCount++;
-                    go = Instantiate(Projectile, from, rotation * Quaternion.Euler(0, (MultipleProjectilesAngle * rightCount), 0)) as GameObject;
+                    go = Instantiate(Projectile, from, rotation * Quaternion.Euler(0, (MultipleProjectilesAngle * rightCount), 0));
                 }
                 else
                 {
                     left = false;
                     leftCount++;
-                    go = Instantiate(Projectile, from, rotation * Quaternion.Euler(0, -(MultipleProjectilesAngle * leftCount), 0)) as GameObject;
+                    go = Instantiate(Projectile, from, rotation * Quaternion.Euler(0, -(MultipleProjectilesAngle * leftCount), 0));
                 }
             }
 

@@ -27,7 +27,7 @@ public class FastPool
         }
         if (item == null)
         {
-            item = Object.Instantiate(_prefab, position, rotation) as GameObject;
+            item = Object.Instantiate(_prefab, position, rotation);
         }
         else
         {
