@@ -4,8 +4,7 @@ public class Ballistic
 {
     public static float BallsiticArc (Vector2 start, Vector2 target, float velocity)
 {
-    float v = velocity;
-    float v2 = v * v;
+    float v2 = velocity * velocity;
     float g = Mathf.Abs(Physics.gravity.y);
     float x = target.x - start.x;
     x = Mathf.Abs(x);
@@ -20,33 +19,25 @@ public class Ballistic
     {
         float g = Mathf.Abs(Physics.gravity.y);
         float tanSinAngle = ((g * range) / (velocity * velocity));
-        // Atan of s over sqrt(1 - s²) is asin(s); times 180 over 2π gives half of it in degrees,
-        // so a range of 10 at speed 10 with g 9.81 gives about 39.4 degrees.
-        float launchAngle = (Mathf.Atan((tanSinAngle) / Mathf.Sqrt(1 - tanSinAngle * tanSinAngle)) * 180) / (2 * Mathf.PI);
-        return launchAngle;
+        // Atan of s over sqrt(1 - s²) is asin(s); half of it in degrees is the launch angle, so a
+        // range of 10 at speed 10 with g 9.81 gives about 39.4 degrees.
+        return Mathf.Atan((tanSinAngle) / Mathf.Sqrt(1 - tanSinAngle * tanSinAngle)) * Mathf.Rad2Deg / 2;
     }
 
     public static float BallisticHeightByDistance(float angle, float velocity, float distance)
     {
-        float vx = velocity * Mathf.Cos(angle * Mathf.PI / 180);
+        float vx = velocity * Mathf.Cos(angle * Mathf.Deg2Rad);
         float t = distance / vx;
 
-        float h = 0;
-        h = ((velocity * Mathf.Sin(angle * Mathf.PI / 180)) * t) - (0.5f * Mathf.Abs(Physics.gravity.y) * t * t);
-        return h;
+        return ((velocity * Mathf.Sin(angle * Mathf.Deg2Rad)) * t) - (0.5f * Mathf.Abs(Physics.gravity.y) * t * t);
     }
     public static float BallisticHeightByTime(float angle, float velocity,float time )
     {
-        float h = 0;
-        h = ((velocity * Mathf.Sin(angle * Mathf.PI / 180)) * time) - (0.5f * Mathf.Abs(Physics.gravity.y) * time * time);
-        return h;
+        return ((velocity * Mathf.Sin(angle * Mathf.Deg2Rad)) * time) - (0.5f * Mathf.Abs(Physics.gravity.y) * time * time);
     }
     public static float BallisticDistanceByTime(float angle, float velocity, float time)
     {
-        float h = 0;
-        h = velocity * Mathf.Cos(angle * Mathf.PI / 180);
-        h *= time;
-        return h;
+        return velocity * Mathf.Cos(angle * Mathf.Deg2Rad) * time;
     }
     public static float BallisticRange (float force)
     {
