@@ -23,8 +23,6 @@ public class AbilitySelectUI : MonoBehaviour {
 
     public void Init()
     {
-        var skills = SkillsManager.getAllSkill;
-
         float dLen = 0;
         int counter = 0;
         // Lays the skills out in one row, every slot as wide as the first drawler plus

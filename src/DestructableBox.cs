@@ -36,8 +36,7 @@ public class DestructableBox : MonoBehaviour, IKillable
     {
         if (DestroyExplosion)
         {
-            GameObject Temp = Instantiate(Explosion, transform.position, transform.rotation);
-            Destroy(Temp, 2.0f);
+            Destroy(Instantiate(Explosion, transform.position, transform.rotation), 2.0f);
         }
         // Only crates marked needDestroy count toward DestroingObjectsCount.
         if (needDestroy)

@@ -44,8 +44,7 @@ public class FPSCounter : MonoBehaviour
         {
             // display two fractional digits (f2 format)
             float fps = _accum / _frames;
-            string format = string.Format("{0:F2} FPS", fps);
-            FpsText.text = format;
+            FpsText.text = string.Format("{0:F2} FPS", fps);
 
             if (fps > 30f)
             {

@@ -83,15 +83,13 @@ public class GunBase : MonoBehaviour
 
         var gun = GunPlacer.GetGun(Id);
 
-        Team selT = Team.None;
+        SelectedTeam = Team.None;
 
         var vehicle = GetComponentInParent<Vehicle>();
 
         // Guns outside a Vehicle keep Team.None.
         if (vehicle != null)
-            selT = vehicle.SelectedTeam;
-
-        SelectedTeam = selT;
+            SelectedTeam = vehicle.SelectedTeam;
 
         ParseGunState(gun);
     }

@@ -27,29 +27,22 @@ public class GunPlacer : MonoBehaviour {
         {
             throw new UnityException("Resources guns null");
         }
-        Guns_object gun = null;
                 foreach (Guns_object item in Guns)
                 {
                     if (item.id == id)
                     {
-                        gun = item;
-                        return gun;
+                        return item;
                     }
-                }
-                if (gun != null)
-                {
-                    return gun;
                 }
                 throw new UnityException("Gun not found");
     }
 
 	void Awake () {
 
-        Guns_object newGun = weapon;
         GunId = weapon.id;
 
         GunBase codeGun=null;
-        switch (newGun.Type)
+        switch (weapon.Type)
         {
             case GunType.Straight:
             {

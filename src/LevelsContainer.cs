@@ -34,8 +34,7 @@ public class LevelsContainer : ScriptableObject
 
     private static LevelsContainer Create()
     {
-        LevelsContainer container = Resources.Load<LevelsContainer>("LevelsContainer");
-        return container;
+        return Resources.Load<LevelsContainer>("LevelsContainer");
     }
     #endregion
 

@@ -70,7 +70,6 @@ public class SelectLevelWindow : MonoBehaviour
 
     private void SetupLimiters()
     {
-        int zones = LevelsContainer.CountLevelsAll + 1;
 		// Limits span from half a marker spacing to half a tile before the final ground cursor.
 		GetComponent<SelectLevelCamera>().limiterPosX = new Vector2(drawlerOffset / 2f, _groundCreatorCursor - groundWidth / 2f);
     }

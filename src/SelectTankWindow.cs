@@ -32,8 +32,7 @@ public class SelectTankWindow : MonoBehaviour {
         });
         SetupTanks();
         LevelText.text = $"{ScriptLocalization.Get("Level")}: {GameManager.SelectedLevel.Name}";
-        string typeMission = $"{ScriptLocalization.Get("TypeMission")} {ScriptLocalization.Get(GameManager.SelectedLevel.Type.ToString())}";
-        LevelTypeText.text = typeMission;
+        LevelTypeText.text = $"{ScriptLocalization.Get("TypeMission")} {ScriptLocalization.Get(GameManager.SelectedLevel.Type.ToString())}";
     }
 
     private void Start() {
