@@ -136,11 +136,11 @@ public class ChaseTank : Vehicle
                 for (int i = 0; i < visibleTargets.Count; i++)
                 {
                     // Squared distances are enough for picking the nearest one.
-                    float tmp = Vector3.SqrMagnitude(visibleTargets[i].transform.position - transform.position);
-                    if (tmp < minValue)
+                    float sqrDistance = Vector3.SqrMagnitude(visibleTargets[i].transform.position - transform.position);
+                    if (sqrDistance < minValue)
                     {
                         minID = i;
-                        minValue = tmp;
+                        minValue = sqrDistance;
                     }
                 }
 
@@ -251,12 +251,12 @@ public class ChaseTank : Vehicle
                 if (null == TurretObject)
                     break;
 
-                Vector3 NewTurretObject = TurretObject.transform.localEulerAngles;
+                Vector3 turretAngles = TurretObject.transform.localEulerAngles;
                 // A wandering turret sweeps between -30 and +30 degrees, turning at no more than
                 // 30 degrees per second.
-                float number = Mathf.Sin(Time.time) * 30.0f;
-                NewTurretObject.y = Mathf.MoveTowardsAngle(NewTurretObject.y, number, 30 * Time.deltaTime);
-                TurretObject.transform.localEulerAngles = NewTurretObject;
+                float sweepAngle = Mathf.Sin(Time.time) * 30.0f;
+                turretAngles.y = Mathf.MoveTowardsAngle(turretAngles.y, sweepAngle, 30 * Time.deltaTime);
+                TurretObject.transform.localEulerAngles = turretAngles;
                 break;
             case ChaseTankState.Shooting:
                 _chasingTime = 0.0f;

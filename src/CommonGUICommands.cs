@@ -44,8 +44,8 @@ public class CommonGUICommands : MonoBehaviour
         GameManager.SaveData.DeffaultLevels();
         GameManager.SaveData.DefaultTankId = 0;
 
-        foreach (var x in PlayerTank_all.List.Values)
-            x.Entity.UpgradeStage = 0;
+        foreach (var tank in PlayerTank_all.List.Values)
+            tank.Entity.UpgradeStage = 0;
         GameManager.SaveData.SaveTanks();
         // Runs after SaveTanks so the reset values are the ones read back in.
         LoadData();

@@ -61,9 +61,9 @@ public class EnemyBase : MonoBehaviour, IKillable
         {
             if (index >= point.Length)
                 index = 0;
-            Transform a = point[index].getPosition;
+            Transform next = point[index].getPosition;
             index++;
-            return a;
+            return next;
         }
     }
 

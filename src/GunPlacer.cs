@@ -12,10 +12,10 @@ public class GunPlacer : MonoBehaviour {
             return Resources.LoadAll<Guns_object>("Guns");
         }
     }
-    private static object lookObj = new object();
+    private static object lockObj = new object();
     public static Guns_object GetGun(int id)
     {
-        lock (lookObj)
+        lock (lockObj)
         {
             if (Guns == null)
             {

@@ -20,12 +20,12 @@ public class InitializeLists : MonoBehaviour {
         // Runs once per app session, so returning to the menu does not reload the saved tanks.
         if(!GameManager.IsInitialized)
         {
-            foreach(var i in PlayerTank_all.List.Values)
+            foreach(var tank in PlayerTank_all.List.Values)
             {
                 // Resets every tank before LoadTanks so only saved data marks tanks active or
                 // upgraded.
-                i.Entity.UpgradeStage = 0;
-                i.Entity.Active = false;
+                tank.Entity.UpgradeStage = 0;
+                tank.Entity.Active = false;
             }
             GameManager.Moneys = GameManager.SaveData.Moneys;
             GameManager.SaveData.LoadTanks();

@@ -109,19 +109,19 @@ public class LevelDrawlerThreeD : MonoBehaviour
             indexPointEnemy = Random.Range(0, pointsEnemy.Length);
             GameObject newEnemy = Instantiate(le.newEnemy, pointsEnemy[indexPointEnemy].position, Quaternion.identity);
             indexPointEnemy++;
-            ChaseTank t = newEnemy.GetComponent<ChaseTank>();
+            ChaseTank tank = newEnemy.GetComponent<ChaseTank>();
             newEnemy.transform.localScale *= 2.5f;
 
             newEnemy.transform.SetParent(transform.parent);
             // The chase behaviour is turned off and replaced by MoveObject, which reuses its speed
             // (doubled) and turning speed; the collider is disabled too.
-            t.enabled = false;
+            tank.enabled = false;
 
 
             enemy = newEnemy.AddComponent<MoveObject>();
-            enemy.speed = t.speed * 2;
+            enemy.speed = tank.speed * 2;
             enemy.GetComponent<BoxCollider>().enabled = false;
-            enemy.turningSpeed = t.turningSpeed;
+            enemy.turningSpeed = tank.turningSpeed;
             enemy.parant = this;
         }
     }

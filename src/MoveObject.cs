@@ -56,14 +56,14 @@ public class MoveObject : AIPath {
 	}
 	public void Setup()
 	{
-		MeshRenderer[] a = GetComponentsInChildren<MeshRenderer>();
-		foreach(MeshRenderer b in a)
+		MeshRenderer[] renderers = GetComponentsInChildren<MeshRenderer>();
+		foreach(MeshRenderer meshRenderer in renderers)
 		{
-			foreach(Material c in b.materials)
+			foreach(Material material in meshRenderer.materials)
 			{
-				if(c!=null && c.name.Contains("truck"))
+				if(material!=null && material.name.Contains("truck"))
 				{
-					TruckRenderers.Add(c);
+					TruckRenderers.Add(material);
 				}
 			}
 		}
@@ -88,16 +88,16 @@ public class MoveObject : AIPath {
 		{
 			return;
 		}
-		foreach(Material a in TruckRenderers)
+		foreach(Material material in TruckRenderers)
 		{
-			Vector2 v = a.mainTextureOffset;
+			Vector2 offset = material.mainTextureOffset;
 			// Wrapping the offset by 10 keeps the texture offset from growing without bound.
-			if (v.y > 10)
+			if (offset.y > 10)
 			{
-				v.y -= 10;
+				offset.y -= 10;
 			}
-			v.y += foce * TruckSpeedModifier * Time.fixedDeltaTime;
-			a.mainTextureOffset = v;
+			offset.y += foce * TruckSpeedModifier * Time.fixedDeltaTime;
+			material.mainTextureOffset = offset;
 		}
 	}
 	public List<Material> TruckRenderers = new List<Material>();
@@ -124,12 +124,12 @@ public class MoveObject : AIPath {
 		{
 			if(seeker.GetCurrentPath() == null)
 				return;
-			var a = seeker.GetCurrentPath().vectorPath;
+			var vectorPath = seeker.GetCurrentPath().vectorPath;
 			
-			if(a.Count == 0)return;
+			if(vectorPath.Count == 0)return;
 			// This is the squared distance, so the 11 below is about 3.3 units, and the squared
 			// value also drives the tread scroll speed.
-			var currentDistanceToTarget =Vector3.SqrMagnitude( a[a.Count - 1] - transform.position);
+			var currentDistanceToTarget =Vector3.SqrMagnitude( vectorPath[vectorPath.Count - 1] - transform.position);
 			MoveEffect(currentDistanceToTarget);
 			if(currentDistanceToTarget <= 11f)
 			{

@@ -34,12 +34,12 @@ public class ScreenManager : MonoBehaviour
 	public void OpenLast ()
 	{
 		// With an empty backlist this index is -1 and the lookup throws.
-		int a = m_Backlist.Count - 1;
-		var i = m_Backlist[a];
-		m_Backlist.RemoveAt(a);
+		int last = m_Backlist.Count - 1;
+		var anim = m_Backlist[last];
+		m_Backlist.RemoveAt(last);
 		// Reopening from the backlist skips pushing so going back does not add the same panel
 		// again.
-		this.OpenPanelRaw(i, false);
+		this.OpenPanelRaw(anim, false);
 	}
 	
 	public void OpenPanel(Animator anim)

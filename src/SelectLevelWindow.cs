@@ -50,9 +50,9 @@ public class SelectLevelWindow : MonoBehaviour
     {
 		CreateGrounds();
 
-		foreach (MoveObject ee in FindObjectsOfType<MoveObject>())
+		foreach (MoveObject moveObject in FindObjectsOfType<MoveObject>())
         {
-            ee.Setup();
+            moveObject.Setup();
         }
 
         SetupLimiters();
@@ -84,9 +84,9 @@ public class SelectLevelWindow : MonoBehaviour
 
             // The first zone starting beyond reachable progress gets one tile with four markers
             // and building stops, so later zones are not built.
-            bool canCreateAllGround = zoneStartLvl > (GameManager.progress + 2) ? true : false;
+            bool zoneBeyondProgress = zoneStartLvl > (GameManager.progress + 2);
 
-            if (canCreateAllGround)
+            if (zoneBeyondProgress)
             {
                 CreateStandardGround(i);
                 CreateDrawlers(i, 0, 4);
