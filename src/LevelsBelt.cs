@@ -20,17 +20,16 @@ public class LevelsBelt : MonoBehaviour
             return;
         }
 
-        var transf = transform as RectTransform;
-        for (int i = 1; i < transf.childCount + 1; i++)
+        for (int i = 1; i < transform.childCount + 1; i++)
         {
-            if (i > transf.childCount + 1)
+            if (i > transform.childCount + 1)
             {
                 break;
             }
 
-            Transform trr = transf.GetChild(i - 1);
-            Image str = trr.GetComponent<Image>();
-            str.sprite = level >= i ? Active : Inactive;
+            Transform child = transform.GetChild(i - 1);
+            Image star = child.GetComponent<Image>();
+            star.sprite = level >= i ? Active : Inactive;
         }
     }
 
@@ -41,17 +40,16 @@ public class LevelsBelt : MonoBehaviour
             return;
         }
 
-        var transf = transform as RectTransform;
-        for (int i = 1; i < transf.childCount + 1; i++)
+        for (int i = 1; i < transform.childCount + 1; i++)
         {
-            if (i > transf.childCount + 1)
+            if (i > transform.childCount + 1)
             {
                 break;
             }
 
-            Transform trr = transf.GetChild(i - 1);
-            Image str = trr.GetComponent<Image>();
-            str.color = color;
+            Transform child = transform.GetChild(i - 1);
+            Image star = child.GetComponent<Image>();
+            star.color = color;
         }
     }
 }
