@@ -14,7 +14,7 @@ public class Host
     readonly Dictionary<string, Vector2> held = new Dictionary<string, Vector2>();
     string pressed;
 
-    /// <summary>Registers the menu (index 0) and the level scene under every level's name, then loads the menu.</summary>
+    /// <summary>Registers the menu (index 0) and the level scene under every level's name and MultiplayerLevel, then loads the menu.</summary>
     public static void Start(string dataPath)
     {
         Engine.Reset();
@@ -34,16 +34,16 @@ public class Host
     /// <summary>Runs one command line and returns what it prints; null for quit.</summary>
     public string Execute(string line)
     {
-        string[] a = line.Trim().Split(' ', System.StringSplitOptions.RemoveEmptyEntries);
-        if (a.Length == 0)
+        string[] words = line.Trim().Split(' ', System.StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0)
             return "";
-        string rest = string.Join(" ", a.Skip(1));
-        switch (a[0])
+        string rest = string.Join(" ", words.Skip(1));
+        switch (words[0])
         {
             case "quit":
                 return null;
             case "wait":
-                Engine.Run(Number(a[1]));
+                Engine.Run(Number(words[1]));
                 return "";
             case "show":
                 return Show();
@@ -56,8 +56,8 @@ public class Host
                 return "";
             case "tap":
                 int k = 0;
-                if (a.Length > 2 && int.TryParse(a[a.Length - 1], out k))
-                    rest = string.Join(" ", a.Skip(1).Take(a.Length - 2));
+                if (words.Length > 2 && int.TryParse(words[words.Length - 1], out k))
+                    rest = string.Join(" ", words.Skip(1).Take(words.Length - 2));
                 GameObject target = Named(rest).ElementAtOrDefault(k);
                 if (target == null)
                     return "no object " + rest;
@@ -69,15 +69,15 @@ public class Host
                 Engine.Step();
                 return "";
             case "stick":
-                GameObject stick = Named(a[1]).FirstOrDefault();
+                GameObject stick = Named(words[1]).FirstOrDefault();
                 if (stick == null)
-                    return "no object " + a[1];
+                    return "no object " + words[1];
                 Vector2 centre = ScreenPoint(stick);
-                held[a[1]] = centre + new Vector2(Number(a[2]), Number(a[3]));
-                pressed = a[1];
+                held[words[1]] = centre + new Vector2(Number(words[2]), Number(words[3]));
+                pressed = words[1];
                 Pointer.Down(centre);
                 Engine.Step();
-                Pointer.Move(held[a[1]]);
+                Pointer.Move(held[words[1]]);
                 Engine.Step();
                 return "";
             case "release":
@@ -95,7 +95,7 @@ public class Host
                 Engine.Step();
                 return "";
         }
-        return "unknown command: " + a[0];
+        return "unknown command: " + words[0];
     }
 
     static float Number(string s)

@@ -7,8 +7,8 @@ public static class Program
 {
     public static void Main(string[] args)
     {
-        int data = Array.IndexOf(args, "--data");
-        Host.Start(data >= 0 && data + 1 < args.Length ? args[data + 1] : null);
+        int dataIndex = Array.IndexOf(args, "--data");
+        Host.Start(dataIndex >= 0 && dataIndex + 1 < args.Length ? args[dataIndex + 1] : null);
         var host = new Host();
         string line;
         while ((line = Console.ReadLine()) != null)

@@ -17,7 +17,7 @@ namespace UnityEngine
             public bool trigger;
         }
 
-        sealed class PairKey : IEqualityComparer<Pair>
+        sealed class PairComparer : IEqualityComparer<Pair>
         {
             public bool Equals(Pair x, Pair y)
             {
@@ -27,7 +27,7 @@ namespace UnityEngine
             public int GetHashCode(Pair p) { return RuntimeHelpers.GetHashCode(p.a) ^ RuntimeHelpers.GetHashCode(p.b); }
         }
 
-        static HashSet<Pair> s_Overlaps = new HashSet<Pair>(new PairKey());
+        static HashSet<Pair> s_Overlaps = new HashSet<Pair>(new PairComparer());
 
         internal static void Reset() { s_Overlaps.Clear(); gravity = new Vector3(0f, -9.81f, 0f); }
 
@@ -42,7 +42,7 @@ namespace UnityEngine
             var boxes = new Bounds[colliders.Count];
             for (int i = 0; i < colliders.Count; i++) { bodies[i] = colliders[i].attachedRigidbody; boxes[i] = colliders[i].bounds; }
 
-            var now = new HashSet<Pair>(new PairKey());
+            var now = new HashSet<Pair>(new PairComparer());
             var entered = new List<Pair>();
             var collisions = new List<Collision[]>();
             for (int i = 0; i < colliders.Count; i++)
