@@ -53,7 +53,7 @@ public sealed class Game
         return sb.ToString();
     }
 
-    /// <summary>The text of the first active Text of that name in what `show` prints.</summary>
+    /// <summary>The rest of the first `name: ...` line that `show` prints.</summary>
     public string Shown(string name)
     {
         string prefix = name + ": ";

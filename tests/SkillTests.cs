@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The skills and the level's windows: skill choice and UseSkill, pause, win window, heal spell.</summary>
+/// <summary>The skills and the level's windows: skill choice and UseSkill, win window, heal spell.</summary>
 public class SkillTests
 {
     /// <summary>A game in the first level's battle with the k-th skill of the list chosen.</summary>

@@ -26,7 +26,7 @@ namespace UnityEngine
 
         public float aspect { get { return (float)Screen.width / Screen.height; } }
 
-        // Half the view's height and width at distance 1 (perspective) or at any distance (orthographic).
+        // Half the view's height at distance z (perspective), or at any distance (orthographic).
         float HalfHeight(float z) { return orthographic ? orthographicSize : z * (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2f); }
 
         /// <summary>Screen pixels from the bottom left; z is the distance in front of the camera.</summary>

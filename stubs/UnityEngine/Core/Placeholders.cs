@@ -32,7 +32,7 @@ namespace UnityEngine
 
     public sealed class Light : Behaviour { }
 
-    /// <summary>No sound is played: isPlaying stays false.</summary>
+    /// <summary>No sound is played: Play does nothing.</summary>
     public sealed class AudioSource : Behaviour
     {
         public void Play() { }
