@@ -154,7 +154,7 @@ public class MoveObject : AIPath {
 		base.Update();
 		time += Time.deltaTime;
 
-		nextPathGenerate = (nextPath == null) ? false : true;
+		nextPathGenerate = nextPath != null;
 	}
 
 	public void Start()
